@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CControlDelegate : MonoBehaviour {
+	
+	public virtual void OnControlReceived (int pControlId)  {
+	
+	}
+}

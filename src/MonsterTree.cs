@@ -1,0 +1,109 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class MonsterTree : MonoBehaviour
+{
+    CPoolObject mPoolObjScr;
+    Animator    mAnimator;
+    Transform   mTransform;
+    Collider    mPlayerCollider;
+
+    List<Collider> _Colliders = new List<Collider>( );
+
+    // Use this for initialization
+    void Awake()
+    {
+        mTransform   = transform;
+        mAnimator    = GetComponent<Animator>( );
+        mPoolObjScr = GetComponent<CPoolObject>( );
+
+        if( mPoolObjScr )
+        {
+            mPoolObjScr._StateChangeEvent += StateChanged;
+        }
+    }
+
+    void OnCollisionEnter( Collision pCollision )
+    {
+        GameObject tGO = pCollision.gameObject;
+        if( tGO.CompareTag( "Player" ) == true )
+        {
+            Collider tCollider = pCollision.collider;
+            mPlayerCollider    = tCollider;
+            if( pCollision.contacts.Length > 0 )
+            {
+                tGO.BroadcastMessage( "PlayerHitObstacle", pCollision.contacts[0].point );
+            }
+
+            foreach( ContactPoint contact in pCollision.contacts )
+            {
+                Collider tThisCollider  = contact.thisCollider;
+                Collider tOtherCollider = contact.otherCollider;
+
+                if( tThisCollider != tCollider ) _Colliders.Add( tThisCollider );
+                if( tOtherCollider != tCollider ) _Colliders.Add( tOtherCollider );
+
+                Physics.IgnoreCollision( tThisCollider, tOtherCollider, true );
+            }
+
+            ObjectiveHandler.Instance.OnObjectiveUpdate( string.Empty + eObjectiveType.Obstacle, 1 );
+        }
+    }
+
+    void OnTriggerExit( Collider other )
+    {
+        if( other.CompareTag( "Player" ) == true )
+        {
+            mAnimator.SetTrigger( "Idle" );
+        }
+    }
+
+    void StateChanged( ePoolObjectState pState )
+    {
+        switch( pState )
+        {
+        case ePoolObjectState.InActive:
+            {
+                mAnimator.SetTrigger( "Idle" );
+                break;
+            }
+        case ePoolObjectState.Active:
+            {
+                ReactivateCollision();
+                mAnimator.ResetTrigger( "Idle" );
+                mAnimator.SetTrigger( "Attack" );
+                break;
+            }
+        case ePoolObjectState.Consumed:
+            {
+                mAnimator.SetTrigger( "Idle" );
+                break;
+            }
+
+        case ePoolObjectState.Free:
+            {
+                break;
+            }
+        }
+    }
+
+    void ReactivateCollision()
+    {
+        if( _Colliders.Count > 0 )
+        {
+            if( mPlayerCollider != null )
+            {
+                for( int i = 0; i < _Colliders.Count; i++ )
+                {
+                    Physics.IgnoreCollision( _Colliders[i], mPlayerCollider, false );
+                }
+            }
+            _Colliders.Clear();
+        }
+    }
+
+    void OnDestroy()
+    {
+        _Colliders.Clear();
+    }
+}
