@@ -32,6 +32,8 @@ public class GamePlayItemsManager : ItemsManager , GamePlayStatsUpdateInterface 
 	public float	_Sensitivity;
 
 	public SubScreen _SubScreen;
+	public bool _RevivedUsingVideoAd;
+	public GameObject _PowerUpPanel;
 
 	private int 	mScore;
 	private int 	mCoins;
@@ -131,6 +133,7 @@ public class GamePlayItemsManager : ItemsManager , GamePlayStatsUpdateInterface 
 	private void Awake(){
 		mInstance		=	this;
 		GamePlayStats._StatsInterface	=	this;
+		GamePlayVariables._GamePlayItemsManager = this;
 		GamePlayVariables._GamePlayItemsManager1 = this;
 	}
 	

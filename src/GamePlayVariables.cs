@@ -5,7 +5,7 @@ public class GamePlayVariables : MonoBehaviour {
 	private static GamePlayVariables _Instance = null;
 	public static Player _Player;
 	public static PathManager _PathManager;
-	public static GamePlayMenuManager _GamePlayItemsManager;
+	public static GamePlayItemsManager _GamePlayItemsManager;
 	public static GamePlayItemsManager _GamePlayItemsManager1;
 	#endregion
 

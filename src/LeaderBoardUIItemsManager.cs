@@ -130,7 +130,7 @@ public class LeaderBoardUIItemsManager : ItemsManager {
 }
 
 [Serializable]
-public class LocalLeaderBoardDetails1
+public class LocalLeaderBoardDetails
 {
 	public Text      _Name;
 	public Text      _Score;
@@ -138,7 +138,7 @@ public class LocalLeaderBoardDetails1
 }
 
 [Serializable]
-public class GlobalLeaderBoardDetails1
+public class GlobalLeaderBoardDetails
 {
 	public Text      _Name;
 	public Text      _Score;

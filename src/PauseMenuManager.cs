@@ -76,7 +76,7 @@ public class PauseMenuManager : GUIItemsManager {
 		if (IsAnimating) {
 			return;
 		}
-		if (Input.GetKeyDown (KeyCode.Escape) && GamePlayMenuManager.Instance._SubScreen == SubScreen.ePause) {
+		if (Input.GetKeyDown (KeyCode.Escape) && GamePlayItemsManager.Instance._SubScreen == SubScreen.ePause) {
 			OnBackButtonPressed ();
 		}
 	}

@@ -22,7 +22,9 @@ public enum ePlaceHolderObjectType
     Obstacle_Slide,
     // Dynamic Obstacles
     Obstacle_MonsterTree,
-    Obstacle_CrystalRock
+    Obstacle_CrystalRock,
+    // Nothing placed
+    Road
 }
 
 public class PlaceHolderSet : MonoBehaviour

@@ -54,7 +54,7 @@ public class ReviveMenuManager : GUIItemsManager
 
 	public override void OnBackButtonPressed ()
 	{
-		GamePlayMenuManager.Instance.LoadGameOverScreen();
+		GamePlayItemsManager.Instance.LoadGameOverScreen();
 		_ScreenManager.CloseGUIItemManager(transform.name);
 		StopCoroutine ("CountDown");
 		Close();
@@ -204,7 +204,7 @@ public class ReviveMenuManager : GUIItemsManager
 			switch (requestedId) {
 				case "1":
 					//Give Reward
-					GamePlayMenuManager.Instance._RevivedUsingVideoAd = true;
+					GamePlayItemsManager.Instance._RevivedUsingVideoAd = true;
 					CommonData._ContinuesReviveCount--;
 					GamePlayVariables._Player.Revive ();
 					GamePlayVariables._GamePlayItemsManager.Continue ();

@@ -84,9 +84,9 @@ public class StoreMenuManager : GUIItemsManager
 	public override void OnBackButtonPressed()
 	{
 		Time.timeScale = 1.0f;
-		if(GamePlayMenuManager.Instance != null)
+		if(GamePlayItemsManager.Instance != null)
 		{
-			GamePlayMenuManager.Instance._PowerUpPanel.SetActive (true);
+			GamePlayItemsManager.Instance._PowerUpPanel.SetActive (true);
 		}
 
 		string temp = PlayerPrefs.GetString( "PreviousPageLoaded" );

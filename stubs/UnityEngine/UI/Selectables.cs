@@ -1,0 +1,50 @@
+// Stand-in for UnityEngine.UI's selectables (Selectable, Button, Toggle, Slider): plain state and events; clicks
+// come from the host (Button.onClick.Invoke(), Toggle.isOn = !isOn).
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+	public class Selectable : MonoBehaviour
+	{
+		public bool interactable = true;
+
+		// False when this or a CanvasGroup on it or above it is not interactable (the host's clicks ask this).
+		public bool IsInteractable()
+		{
+			if(!interactable) return false;
+			for(Transform t = transform; t != null; t = t.parent)
+			{
+				CanvasGroup tGroup = t.GetComponent<CanvasGroup>();
+				if(tGroup != null && tGroup.enabled && !tGroup.interactable) return false;
+			}
+			return true;
+		}
+	}
+
+	public class Button : Selectable
+	{
+		[System.Serializable] public class ButtonClickedEvent : UnityEvent { }
+		[SerializeField] ButtonClickedEvent mOnClick = new ButtonClickedEvent();
+		public ButtonClickedEvent onClick => mOnClick;
+	}
+
+	public class Toggle : Selectable
+	{
+		[System.Serializable] public class ToggleEvent : UnityEvent<bool> { }
+		public ToggleEvent onValueChanged = new ToggleEvent();
+		[SerializeField] bool mIsOn;
+		public bool isOn
+		{
+			get => mIsOn;
+			set { if(mIsOn == value) return; mIsOn = value; onValueChanged.Invoke(value); }
+		}
+	}
+
+	public class Slider : Selectable
+	{
+		public float minValue = 0f;
+		public float maxValue = 1f;
+		[SerializeField] float mValue;
+		public float value { get => mValue; set => mValue = Mathf.Clamp(value, minValue, maxValue); }
+	}
+}
