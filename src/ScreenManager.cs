@@ -20,12 +20,16 @@ public class ScreenManager : MonoBehaviour
 		{
 			if(_Screens[i].name == pName)
 			{
+				// The copy wakes named and placed: a screen's OnEnable reads its own name.
+				_Screens[i].SetActive(false);
 				GameObject tScreen = (GameObject)Instantiate(_Screens[i]);
+				_Screens[i].SetActive(true);
 				tScreen.transform.SetParent(transform, false);
 				tScreen.name = pName;
 				GUIItemsManager tManager = tScreen.GetComponent<GUIItemsManager>();
 				tManager._ScreenManager = this;
 				mLoadedScreens[pName] = tManager;
+				tScreen.SetActive(true);
 				return;
 			}
 		}

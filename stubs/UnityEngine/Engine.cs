@@ -1,8 +1,9 @@
 // Stand-in for the engine's player loop (host-only API, not part of Unity's): scene registry and loading, the
 // frame loop, message dispatch by reflection (found on the class and its bases whatever the visibility), object
 // life (Awake/OnEnable/Start/OnDisable/OnDestroy), destroys at the end of the frame, coroutines and Invoke.
-// Frame: pending Awake/OnEnable; Start; fixed steps (FixedUpdate, bodies, contacts); Update; coroutines, Invoke;
-// LateUpdate; visibility; OnGUI; WaitForEndOfFrame; destroys; a pending LoadLevel; input's one-frame flags cleared.
+// Frame: the host's destroys; pending Awake/OnEnable; Start; fixed steps (FixedUpdate, bodies, contacts); Update;
+// coroutines, Invoke; LateUpdate; visibility; OnGUI; WaitForEndOfFrame; destroys; a pending LoadLevel; input's
+// one-frame flags cleared.
 // Exceptions thrown by scripts are logged (as the engine does) and kept in Exceptions; the frame goes on.
 using System;
 using System.Collections;
@@ -96,6 +97,7 @@ namespace UnityEngine
 			FrameCount++;
 			Input.BeginFrame();
 			Time.BeginFrame();
+			ProcessDestroys();	// those the host asked for between frames: its click ended the frame before
 			Flush();
 			RunStarts();
 			sFixedTime += Time.deltaTime;
@@ -129,13 +131,16 @@ namespace UnityEngine
 			if(sPendingQuit) Quit();
 		}
 
+		// A behaviour enabled during a pass gets its first call of that kind in the next frame.
 		static void CallEach(List<Call> pList)
 		{
 			int n = pList.Count;
+			bool[] tOn = new bool[n];
+			for(int i = 0; i < n; i++) tOn[i] = pList[i].B.mOnEnabled && pList[i].B.mStarted;
 			for(int i = 0; i < n; i++)
 			{
 				Call c = pList[i];
-				if(c.B.mOnEnabled && c.B.mStarted) Run(c.M, c.B, null);
+				if(tOn[i] && c.B.mOnEnabled) Run(c.M, c.B, null);
 			}
 		}
 
