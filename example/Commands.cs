@@ -152,18 +152,27 @@ public class Commands
 		Input.SetMouse(true, tAt);
 		Engine.RunFrames(1);
 		Input.SetMouse(false, tAt);
-		if (tObj != null && tObj.activeInHierarchy)
+		// As the engine's event system does, a script's exception in a click is logged and the game goes on.
+		try
 		{
-			Button tButton = tObj.GetComponent<Button>();
-			if (tButton != null)
+			if (tObj != null && tObj.activeInHierarchy)
 			{
-				tButton.onClick.Invoke();
+				Button tButton = tObj.GetComponent<Button>();
+				if (tButton != null)
+				{
+					tButton.onClick.Invoke();
+				}
+				else
+				{
+					Toggle tToggle = tObj.GetComponent<Toggle>();
+					tToggle.isOn = !tToggle.isOn;
+				}
 			}
-			else
-			{
-				Toggle tToggle = tObj.GetComponent<Toggle>();
-				tToggle.isOn = !tToggle.isOn;
-			}
+		}
+		catch (Exception tError)
+		{
+			Engine.Exceptions.Add(tError);
+			Console.WriteLine(tError.GetType().FullName + ": " + tError.Message + "\n" + tError.StackTrace);
 		}
 		Engine.RunFrames(1);
 		return "";

@@ -37,10 +37,6 @@ public class CAchievement
             { 
                 _CollectedCount = _RequiredCount;
                 _Completed = true;
-                if(_Completed && !_Notification) 
-                {
-                    _Notification = true;
-                }
             }
             // The float cast keeps the fraction, so 3 of 5 gives 0.6 rather than 0.
             mProgress = (float)_CollectedCount / _RequiredCount;
@@ -75,7 +71,7 @@ public class CAchievement
 
     public void OnGameOver()
     {
-        // The host page is told only while _Notification is unset. Otherwise a single-run
+        // The host page is told once, at the first game over after completion. Otherwise a single-run
         // achievement loses its count, and a failed one is reset so it can be tried again next
         // run.
         if(_Completed && !_Notification) 
