@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine's Renderer and MeshRenderer: nothing is drawn. material gives the renderer its own copy
 // of the shared material on first use. Visibility, kept plain: after LateUpdate an enabled renderer on an active
 // object not behind the main camera (its z below the camera's) gets OnBecameVisible once; OnBecameInvisible when it
-// falls behind. A renderer switched off or deactivated is simply no longer visible (no message).
+// falls behind. A renderer switched off or deactivated is simply no longer visible (no message). An object is first
+// seen after its scripts have started, as it is drawn after the frame's updates.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -39,6 +40,7 @@ namespace UnityEngine
 				Renderer r = sAll[i];
 				if(r.mDestroyed) continue;
 				if(!r.enabled || !r.mGameObject.mActiveInHierarchy) { r.mVisible = false; continue; }
+				if(r.mGameObject.mComponents.Exists(c => c is Behaviour b && b.mOnEnabled && !b.mStarted)) continue;
 				bool tBehind = r.transform.position.z < tCameraZ;
 				if(r.mVisible == !tBehind) continue;
 				r.mVisible = !tBehind;
