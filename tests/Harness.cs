@@ -24,6 +24,7 @@ public static class Harness
 		CommonData._MenuScene = true;
 		CommonData._ContinuesReviveCount = 0;
 		Time.timeScale = 1f;
+		UnityEngine.Random.InitState(1);
 		// The sound manager is a plain singleton whose players died with the engine's objects.
 		typeof(CSoundManager).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		typeof(MenuItemsManager).GetField("_FirstAuthenticationRequest", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
