@@ -25,7 +25,6 @@ namespace UnityEngine
 			set { if(this is Component c && !(c.mGameObject is null)) c.mGameObject.mName = value; else mName = value; }
 		}
 
-		public int GetInstanceID() => mId;
 		public override string ToString() => IsNull(this) ? "null" : name + " (" + GetType().FullName + ")";
 
 		internal static bool IsNull(Object o) => o is null || o.mDestroyed;

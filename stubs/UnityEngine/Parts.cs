@@ -10,7 +10,6 @@ namespace UnityEngine
 	// Parameters set are kept (no state machine runs); triggers stay set until ResetTrigger.
 	public class Animator : Behaviour
 	{
-		public RuntimeAnimatorController runtimeAnimatorController;
 		public float speed = 1f;
 		readonly Dictionary<string, int> mInts = new Dictionary<string, int>();
 		readonly Dictionary<string, float> mFloats = new Dictionary<string, float>();

@@ -60,7 +60,6 @@ namespace UnityEngine
 
 		#region Values
 		public Vector3 localPosition { get => mLocalPosition; set => mLocalPosition = value; }
-		public Quaternion localRotation { get => mLocalRotation; set => mLocalRotation = value; }
 		public Vector3 localScale { get => mLocalScale; set => mLocalScale = value; }
 
 		public Vector3 position

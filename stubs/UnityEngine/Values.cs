@@ -214,7 +214,6 @@ namespace UnityEngine
 		public const float PI = (float)System.Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Epsilon = float.Epsilon;
 		public static float Abs(float v) => System.Math.Abs(v);
 		public static int Abs(int v) => System.Math.Abs(v);
 		public static float Min(float a, float b) => a < b ? a : b;
@@ -232,13 +231,6 @@ namespace UnityEngine
 		public static float Cos(float v) => (float)System.Math.Cos(v);
 		public static float Atan2(float y, float x) => (float)System.Math.Atan2(y, x);
 		public static float Sqrt(float v) => (float)System.Math.Sqrt(v);
-		public static float Pow(float v, float p) => (float)System.Math.Pow(v, p);
-		public static float Round(float v) => (float)System.Math.Round(v, System.MidpointRounding.ToEven);
-		public static int RoundToInt(float v) => (int)Round(v);
-		public static float Floor(float v) => (float)System.Math.Floor(v);
-		public static int FloorToInt(float v) => (int)System.Math.Floor(v);
-		public static int CeilToInt(float v) => (int)System.Math.Ceiling(v);
-		public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), 1e-35f);
 	}
 
 	// Engine random numbers; the host may seed them with InitState for repeatable runs.

@@ -22,6 +22,5 @@ namespace UnityEngine.UI
 
 	public class RawImage : MaskableGraphic
 	{
-		public Texture texture;
 	}
 }

@@ -7,18 +7,6 @@ namespace UnityEngine.UI
 	public class Selectable : MonoBehaviour
 	{
 		public bool interactable = true;
-
-		// False when this or a CanvasGroup on it or above it is not interactable (the host's clicks ask this).
-		public bool IsInteractable()
-		{
-			if(!interactable) return false;
-			for(Transform t = transform; t != null; t = t.parent)
-			{
-				CanvasGroup tGroup = t.GetComponent<CanvasGroup>();
-				if(tGroup != null && tGroup.enabled && !tGroup.interactable) return false;
-			}
-			return true;
-		}
 	}
 
 	public class Button : Selectable
