@@ -1,4 +1,5 @@
 // Shared by the tests: a fresh game started as the example starts it, with PlayerPrefs in memory.
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -39,5 +40,11 @@ public static class Harness
 			Engine.RunFrames(1);
 		}
 		return pCondition();
+	}
+
+	// The live (active) object's component of that class, or null.
+	public static T Live<T>() where T : Component
+	{
+		return Engine.AllObjects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
 	}
 }

@@ -32,8 +32,8 @@ public class Issue6Tests
 	static ReviveScreenManager Die()
 	{
 		Assert.True(Harness.RunUntil(() => GameHandler.Instance._State == eGameState.GameOver));
-		Assert.True(Harness.RunUntil(() => Screen<ReviveScreenManager>() != null && Screen<ReviveScreenManager>().State == eUI_ITEMS_MANAGER_STATE.Settled, 80));
-		return Screen<ReviveScreenManager>();
+		Assert.True(Harness.RunUntil(() => Harness.Live<ReviveScreenManager>() != null && Harness.Live<ReviveScreenManager>().State == eUI_ITEMS_MANAGER_STATE.Settled, 80));
+		return Harness.Live<ReviveScreenManager>();
 	}
 
 	// From the main menu: a run, death, SkipBtn: the game-over screen.
@@ -42,14 +42,8 @@ public class Issue6Tests
 		Replay(pCommands, "click PlayBtn");
 		Die();
 		Assert.Equal("", pCommands.Run("click SkipBtn"));
-		Assert.True(Harness.RunUntil(() => Screen<GameOverItemsManager>() != null && Screen<GameOverItemsManager>().State == eUI_ITEMS_MANAGER_STATE.Settled, 10));
-		return Screen<GameOverItemsManager>();
-	}
-
-	// The open (active) screen of that class, or null.
-	static T Screen<T>() where T : Component
-	{
-		return Engine.AllObjects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
+		Assert.True(Harness.RunUntil(() => Harness.Live<GameOverItemsManager>() != null && Harness.Live<GameOverItemsManager>().State == eUI_ITEMS_MANAGER_STATE.Settled, 10));
+		return Harness.Live<GameOverItemsManager>();
 	}
 
 	static bool Active(string pName)
@@ -88,9 +82,9 @@ public class Issue6Tests
 		Assert.Equal((int)ePlayerState.Dead, PlayerState());
 		Assert.True(GamePlayVariables._PlayerDead && GamePlayVariables._CamLookAtPlayer);
 		Frames(48);
-		Assert.Null(Screen<ReviveScreenManager>());
+		Assert.Null(Harness.Live<ReviveScreenManager>());
 		Frames(3);
-		Assert.NotNull(Screen<ReviveScreenManager>());
+		Assert.NotNull(Harness.Live<ReviveScreenManager>());
 		ReviveScreenManager tRevive = Die();
 		Assert.Equal("10", Text(tRevive, "CountDownText"));
 		int tScore = GamePlayVariables._PlayerScore;
@@ -106,7 +100,7 @@ public class Issue6Tests
 		Assert.Equal((int)ePlayerState.Running, PlayerState());
 		Assert.False(GamePlayVariables._PlayerDead || GamePlayVariables._CamLookAtPlayer);
 		Assert.True(GamePlayVariables._PlayerInvincible);
-		Assert.Null(Screen<ReviveScreenManager>());
+		Assert.Null(Harness.Live<ReviveScreenManager>());
 		float tZ = GamePlayVariables._Player.transform.position.z;
 		Frames(140);
 		Assert.True(GamePlayVariables._PlayerInvincible);
@@ -124,25 +118,25 @@ public class Issue6Tests
 		Assert.Equal("you have crossed your best!!! reach more as you can", Text(tRevive, "InformationText"));
 		Assert.Equal("", tCommands.Run("click SpendBtn"));
 		Frames(5);
-		Assert.Same(tRevive, Screen<ReviveScreenManager>());
+		Assert.Same(tRevive, Harness.Live<ReviveScreenManager>());
 		Assert.Equal(50, PlayerPrefs.GetInt(CommonData._TotalCoins));
 		Assert.Equal(eGameState.GameOver, GameHandler.Instance._State);
 		Assert.True(GamePlayVariables._PlayerDead);
 
 		Assert.Equal("", tCommands.Run("click SkipBtn"));
 		Frames(2);
-		Assert.Null(Screen<ReviveScreenManager>());
-		Assert.NotNull(Screen<GameOverItemsManager>());
+		Assert.Null(Harness.Live<ReviveScreenManager>());
+		Assert.NotNull(Harness.Live<GameOverItemsManager>());
 
 		// Untouched, the count closes the revive screen on its own (its bar runs out in 8.8 s).
 		Replay(tCommands, "click RetryBtn");
 		Die();
 		Frames(400);
-		Assert.NotNull(Screen<ReviveScreenManager>());
-		Assert.Null(Screen<GameOverItemsManager>());
+		Assert.NotNull(Harness.Live<ReviveScreenManager>());
+		Assert.Null(Harness.Live<GameOverItemsManager>());
 		Frames(50);
-		Assert.Null(Screen<ReviveScreenManager>());
-		Assert.NotNull(Screen<GameOverItemsManager>());
+		Assert.Null(Harness.Live<ReviveScreenManager>());
+		Assert.NotNull(Harness.Live<GameOverItemsManager>());
 		Assert.Empty(Engine.Exceptions);
 	}
 	#endregion
@@ -163,7 +157,7 @@ public class Issue6Tests
 		GamePlayVariables._PlayerCoins = 7;
 		Assert.Equal("", tCommands.Run("click SkipBtn"));
 		Frames(2);
-		GameOverItemsManager tOver = Screen<GameOverItemsManager>();
+		GameOverItemsManager tOver = Harness.Live<GameOverItemsManager>();
 		Assert.NotNull(tOver);
 		for (int i = 0; i < 4; i++)
 		{
@@ -178,7 +172,7 @@ public class Issue6Tests
 		Replay(tCommands, "click RetryBtn");
 		Assert.Equal(0, GamePlayVariables._PlayerScore);
 		Assert.NotEqual(eGameState.GameOver, GameHandler.Instance._State);
-		Assert.Null(Screen<GameOverItemsManager>());
+		Assert.Null(Harness.Live<GameOverItemsManager>());
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -380,18 +374,18 @@ public class Issue6Tests
 		Commands tCommands = Play(0);
 		for (int i = 0; i < 10; i++)
 		{
-			Assert.Null(Screen<MissionCompelteManager>());
+			Assert.Null(Harness.Live<MissionCompelteManager>());
 			tCommands.Run("key UpArrow");
 			tCommands.Run("key DownArrow");
 		}
-		MissionCompelteManager tPopUp = Screen<MissionCompelteManager>();
+		MissionCompelteManager tPopUp = Harness.Live<MissionCompelteManager>();
 		Assert.NotNull(tPopUp);
 		Assert.Equal("ScreenManager_New", tPopUp.transform.parent.name);
 		Assert.Equal("Jump 10 times", tPopUp.MissionExplanation.text);
 		Frames(145);
-		Assert.NotNull(Screen<MissionCompelteManager>());
+		Assert.NotNull(Harness.Live<MissionCompelteManager>());
 		Frames(10);
-		Assert.Null(Screen<MissionCompelteManager>());
+		Assert.Null(Harness.Live<MissionCompelteManager>());
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -404,21 +398,21 @@ public class Issue6Tests
 		string[] tShown = { "Jump A", "Jump B" };
 		foreach (string tText in tShown)
 		{
-			Assert.True(Harness.RunUntil(() => Screen<MissionCompelteManager>() != null, 30), tText);
-			Assert.Equal(tText, Screen<MissionCompelteManager>().MissionExplanation.text);
+			Assert.True(Harness.RunUntil(() => Harness.Live<MissionCompelteManager>() != null, 30), tText);
+			Assert.Equal(tText, Harness.Live<MissionCompelteManager>().MissionExplanation.text);
 			Assert.Single(Engine.AllObjects(), o => o.GetComponent<MissionCompelteManager>() != null);
 			Frames(145);
-			Assert.NotNull(Screen<MissionCompelteManager>());
+			Assert.NotNull(Harness.Live<MissionCompelteManager>());
 			Frames(10);
-			Assert.Null(Screen<MissionCompelteManager>());
+			Assert.Null(Harness.Live<MissionCompelteManager>());
 		}
 		Frames(40);
-		Assert.Null(Screen<MissionCompelteManager>());
+		Assert.Null(Harness.Live<MissionCompelteManager>());
 
 		// A later one shows on its own again (the player has died by now: the handler is told directly).
 		ObjectiveHandler.Instance.OnObjectiveUpdate("Slide_MiddleLane", 1);
-		Assert.True(Harness.RunUntil(() => Screen<MissionCompelteManager>() != null, 5));
-		Assert.Equal("Slide C", Screen<MissionCompelteManager>().MissionExplanation.text);
+		Assert.True(Harness.RunUntil(() => Harness.Live<MissionCompelteManager>() != null, 5));
+		Assert.Equal("Slide C", Harness.Live<MissionCompelteManager>().MissionExplanation.text);
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -7,18 +7,12 @@ public class Issue8ScreenTests
 {
 	Commands mCommands;
 
-	// The live (active) screen of that class, or null.
-	static T Live<T>() where T : Component
-	{
-		return Engine.AllObjects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
-	}
-
 	// Opens the screen by the example's command; it settles.
 	T Open<T>() where T : Component
 	{
 		Assert.Equal("", mCommands.Run("open " + typeof(T).Name));
 		Engine.RunFrames(2);
-		T tScreen = Live<T>();
+		T tScreen = Harness.Live<T>();
 		if (tScreen is ItemsManager) Assert.Equal(eUI_ITEMS_MANAGER_STATE.Settled, (tScreen as ItemsManager).State);
 		else Assert.False((tScreen as GUIItemsManager).IsAnimating);
 		return tScreen;
@@ -67,7 +61,7 @@ public class Issue8ScreenTests
 		Assert.False(tSettings._MusicOnImageObj.activeSelf || tSettings._SFXOnImageObj.activeSelf || tSettings._TutorialOnImageObj.activeSelf);
 		Click("MusicBtn", "BackBtn");
 		Assert.True(Pref(CommonData._BGVolume + "Mute") == 0 && !CSoundManager.Instance.MusicPlayer.Mute);
-		Assert.True(Live<MenuItemsManager>() != null && !tSettings.gameObject.activeSelf);
+		Assert.True(Harness.Live<MenuItemsManager>() != null && !tSettings.gameObject.activeSelf);
 		// Opened again, it shows the saved states.
 		tSettings = Open<SettingsSCreenUIManager>();
 		Assert.True(tSettings._MusicOnImageObj.activeSelf && !tSettings._SFXOnImageObj.activeSelf && !tSettings._TutorialOnImageObj.activeSelf);
@@ -96,7 +90,7 @@ public class Issue8ScreenTests
 		Click("WatchVideoBtn");
 		Assert.Equal("" + (tCoins + 20), tStore._CoinText.text);
 		Click("AchievementsBtn");
-		Assert.NotNull(Live<MissionsItemsManager>());
+		Assert.NotNull(Harness.Live<MissionsItemsManager>());
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -118,7 +112,7 @@ public class Issue8ScreenTests
 		Assert.True(tUpgrades._HeadStartCountsText.text == "11" && tUpgrades._WingsRemainingText.text == "available magic wings : 11");
 		// Too few coins: the store opens; leaving saves the levels.
 		Click("ButterflyButton");
-		Assert.True(Live<StoreScreenUIItemsManager>() != null && Pref("2X") == 1);
+		Assert.True(Harness.Live<StoreScreenUIItemsManager>() != null && Pref("2X") == 1);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -156,7 +150,7 @@ public class Issue8ScreenTests
 		Assert.Equal(ObjectiveHandler.Instance.GetObjectives()[0]._Description, tFirst);
 		Assert.True(tMissions.MissionMultiplierText.text == "MULTIPLIER : 1X" && tMissions._RewardText.text == "X2");
 		Click("AchievementBtn1");		// 100 coins: too few
-		Assert.NotNull(Live<StoreScreenUIItemsManager>());
+		Assert.NotNull(Harness.Live<StoreScreenUIItemsManager>());
 		PlayerPrefs.SetInt(CommonData._TotalCoins, 1000);
 		tMissions = Open<MissionsItemsManager>();
 		Click("AchievementBtn1");
@@ -178,10 +172,10 @@ public class Issue8ScreenTests
 		LeaderBoardUIItemsManager tBoard = Open<LeaderBoardUIItemsManager>();
 		Assert.Equal("100", tBoard._CoinText.text);
 		Click("SignIntoGoogleBtn", "CoinBtn");
-		Assert.True(Live<StoreScreenUIItemsManager>() != null && !tBoard.gameObject.activeSelf);
+		Assert.True(Harness.Live<StoreScreenUIItemsManager>() != null && !tBoard.gameObject.activeSelf);
 		Open<LeaderBoardUIItemsManager>();
 		Click("BackBtn");
-		Assert.NotNull(Live<MenuItemsManager>());
+		Assert.NotNull(Harness.Live<MenuItemsManager>());
 		Assert.Empty(Engine.Exceptions);
 	}
 	#endregion
@@ -220,11 +214,11 @@ public class Issue8ScreenTests
 		tHud._SubScreen = SubScreen.ePause;		// as the HUD's pause leaves it
 		Time.timeScale = 0f;
 		mCommands.Run("key Escape");
-		Assert.True(Live<PauseMenuManager>() == null && tHud._SubScreen == SubScreen.eNone && Time.timeScale == 1f);
+		Assert.True(Harness.Live<PauseMenuManager>() == null && tHud._SubScreen == SubScreen.eNone && Time.timeScale == 1f);
 		Open<PauseMenuManager>();
 		Time.timeScale = 0f;
 		Click("ResumeBtn");
-		Assert.True(Live<PauseMenuManager>() == null && Time.timeScale == 1f && GameHandler.Instance._State == eGameState.Resume);
+		Assert.True(Harness.Live<PauseMenuManager>() == null && Time.timeScale == 1f && GameHandler.Instance._State == eGameState.Resume);
 		Open<PauseMenuManager>();
 		Click("ReplayBtn");
 		Assert.True(Engine.LoadedSceneName == "GameScene" && tHud == null);
@@ -250,15 +244,15 @@ public class Issue8ScreenTests
 		Engine.RunFrames(50);
 		Assert.Equal("9", tRevive._CountDownText.text);
 		Click("SpendBtn");		// 150 coins: too few, the store opens
-		Assert.True(Live<ReviveMenuManager>() == null && Live<StoreMenuManager>() != null);
+		Assert.True(Harness.Live<ReviveMenuManager>() == null && Harness.Live<StoreMenuManager>() != null);
 		Assert.Equal("ReviveScreenManager", PlayerPrefs.GetString(CommonData._ScreenToLoad));
 		PlayerPrefs.SetInt(CommonData._TotalCoins, 500);
 		Open<ReviveMenuManager>();
 		Click("SpendBtn");
-		Assert.True(Live<ReviveMenuManager>() == null && Pref(CommonData._TotalCoins) == 300);
+		Assert.True(Harness.Live<ReviveMenuManager>() == null && Pref(CommonData._TotalCoins) == 300);
 		Open<ReviveMenuManager>();
 		Click("SkipBtn");
-		Assert.True(Live<ReviveMenuManager>() == null && Live<GameOverItemsManager>() != null);
+		Assert.True(Harness.Live<ReviveMenuManager>() == null && Harness.Live<GameOverItemsManager>() != null);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -274,7 +268,7 @@ public class Issue8ScreenTests
 		Assert.Equal(new[] { false, false, false, false, false, true }, tTutorial._TutorialImagesArr.Select(o => o.activeSelf));
 		tTutorial.CloseTutorialScreen();
 		Engine.RunFrames(1);
-		Assert.True(Live<TutorialMenuManager>() == null && GamePlayItemsManager.Instance._SubScreen == SubScreen.eNone);
+		Assert.True(Harness.Live<TutorialMenuManager>() == null && GamePlayItemsManager.Instance._SubScreen == SubScreen.eNone);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -306,7 +300,7 @@ public class Issue8ScreenTests
 		Engine.RunFrames(60);
 		Assert.Equal(-750f, tOver._ScrollSnap._Content.anchoredPosition3D.x);
 		Click("SpinBtn");
-		Assert.True(Live<GameOverMenuManager>() == null && Live<FreeSpinMenuManager>() != null);
+		Assert.True(Harness.Live<GameOverMenuManager>() == null && Harness.Live<FreeSpinMenuManager>() != null);
 		Open<GameOverMenuManager>();
 		Click("HomeBtn");
 		Assert.True(Engine.LoadedSceneName == "MainMenu" && PlayerPrefs.GetString(CommonData._ScreenToLoad) == "MainMenuUIItemsManager");
