@@ -288,7 +288,7 @@ public static class GameSceneUi
 		tM._OptionsObject[0] = SceneKit.Ui("SpinOption", tPages);
 		SceneKit.GuiButtons(tM._OptionsObject[0], "SpinBtn", "WatchVideo_EarnSpin");
 		tM._OptionsObject[1] = SceneKit.Ui("UpgradeOption", tPages);
-		SceneKit.GuiButtons(tM._OptionsObject[1], "GoBtn", "PowerUpBtn");
+		SceneKit.GuiButton("GoBtn", tM._OptionsObject[1]);
 		tM._UpdatesAvailableObj = SceneKit.Ui("UpdatesAvailable", tM._OptionsObject[1]);
 		tM._UpdatesAvailableText = SceneKit.Text("UpdatesAvailableText", tM._UpdatesAvailableObj);
 		tM._OptionsObject[2] = SceneKit.Ui("VideoOption", tPages);
@@ -298,7 +298,7 @@ public static class GameSceneUi
 		tM._ScrollSnap = tPages.AddComponent<ScrollSnap>();
 		tM._ScrollSnap._Content = tPages.GetComponent<RectTransform>();
 
-		SceneKit.GuiButtons(tRoot, "RetryBtn", "HomeBtn", "CoinNoBtn", "CoinBtn", "LeftTap", "RightTap");
+		SceneKit.GuiButtons(tRoot, "RetryBtn", "HomeBtn", "CoinNoBtn", "CoinBtn", "PowerUpBtn", "LeftTap", "RightTap");
 		return tRoot;
 	}
 	#endregion

@@ -135,6 +135,7 @@ public class GamePlayItemsManager : ItemsManager , GamePlayStatsUpdateInterface 
 		GamePlayStats._StatsInterface	=	this;
 		GamePlayVariables._GamePlayItemsManager = this;
 		GamePlayVariables._GamePlayItemsManager1 = this;
+		CommonData._MenuScene = false;
 	}
 	
 	public override void OnEnable()	{
@@ -343,6 +344,7 @@ public class GamePlayItemsManager : ItemsManager , GamePlayStatsUpdateInterface 
 	}
 	
 	public void Continue(){
+		_SubScreen	=	SubScreen.eNone;
 		EnableUIInteractions();
 	}
 	
@@ -373,6 +375,7 @@ public class GamePlayItemsManager : ItemsManager , GamePlayStatsUpdateInterface 
 	
 	private void OnDestroy(){
 		GamePlayStats._StatsInterface	=	null;
+		CommonData._MenuScene = true;
 	}
 
 	private void EnablePowerUpImage(int pInt){

@@ -1,8 +1,9 @@
 /*
  * Loads the GUIItemsManager screens (the scene's "ScreenManager_New"). LoadGUIItemManager puts a
  * new copy of the screen prefab of that name under this object, named exactly as asked, so the
- * screen can close itself by its own name. CloseGUIItemManager forgets a loaded screen; the screen
- * destroys itself. The prefabs are set by the scene, each named as its screen.
+ * screen can close itself by its own name; a screen loaded and not closed is not loaded again.
+ * CloseGUIItemManager forgets a loaded screen; the screen destroys itself. The prefabs are set by
+ * the scene, each named as its screen.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -16,6 +17,11 @@ public class ScreenManager : MonoBehaviour
 	#region 函數
 	public void LoadGUIItemManager(string pName)
 	{
+		GUIItemsManager tOpen;
+		if(mLoadedScreens.TryGetValue(pName, out tOpen) && tOpen != null)
+		{
+			return;
+		}
 		for(int i=0; i<_Screens.Length; i++)
 		{
 			if(_Screens[i].name == pName)

@@ -139,6 +139,28 @@ public class Issue6Tests
 		Assert.NotNull(Harness.Live<GameOverItemsManager>());
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]
+	public void AfterEachReviveTheHudTakesEscapeAndDoubleTapsAgain()
+	{
+		Commands tCommands = Play(0);
+		foreach (string tRevive in new[] { "click SpendBtn", "click WatchVideoBtn" })
+		{
+			Die();
+			Assert.Equal("", tCommands.Run(tRevive));
+			tCommands.Run("key Escape");
+			Assert.True(Time.timeScale == 0f && GameHandler.Instance._State == eGameState.Pause, tRevive);
+			Frames(2);
+			Assert.True(Active("PauseScreenManager"));
+			tCommands.Run("key Escape");
+			Frames(30);		// the taps of the click are forgotten
+			int tWings = PlayerPrefs.GetInt(CommonData._WingsCount);
+			tCommands.Run("tap 640 300");
+			tCommands.Run("tap 640 300");
+			Assert.Equal(tWings - 1, PlayerPrefs.GetInt(CommonData._WingsCount));
+		}
+		Assert.Empty(Engine.Exceptions);
+	}
 	#endregion
 
 	#region 2. Game over

@@ -1,5 +1,6 @@
 // Issue 8, item 8: the alternative screens, opened by the example's open command.
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -304,6 +305,43 @@ public class Issue8ScreenTests
 		Open<GameOverMenuManager>();
 		Click("HomeBtn");
 		Assert.True(Engine.LoadedSceneName == "MainMenu" && PlayerPrefs.GetString(CommonData._ScreenToLoad) == "MainMenuUIItemsManager");
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// A run without the tutorial that has ended, the game-over screen opened.
+	void GameOverMenu()
+	{
+		InGame();
+		Assert.True(Harness.RunUntil(() => GameHandler.Instance._State == eGameState.GameOver));
+		Open<GameOverMenuManager>();
+	}
+
+	[Fact]
+	public void BackFromTheGameScenesSpinUpgradesAndStoreReturnsToGameOver()
+	{
+		GameOverMenu();
+		foreach (string tWay in new[] { "SpinBtn", "PowerUpBtn" })
+		{
+			Click(tWay);
+			Assert.Null(Harness.Live<GameOverMenuManager>());
+			Click("BackBtn");
+			Assert.NotNull(Harness.Live<GameOverMenuManager>());
+		}
+		Open<StoreMenuManager>();
+		Click("BackBtn");
+		Assert.True(Harness.Live<StoreMenuManager>() == null && Harness.Live<GameOverMenuManager>() != null);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void AScreenAskedForWhileOpenIsNotLoadedAgain()
+	{
+		GameOverMenu();
+		Click("HomeBtn");
+		Assert.True(Harness.RunUntil(() => Harness.Live<MainMenuManager>() != null, 20));
+		Assert.Single(Regex.Matches(mCommands.Run("show"), "screen MainMenuUIItemsManager"));
+		Click("SettingsBtn", "BackBtn");
+		Assert.Single(Regex.Matches(mCommands.Run("show"), "screen MainMenuUIItemsManager"));
 		Assert.Empty(Engine.Exceptions);
 	}
 	#endregion
