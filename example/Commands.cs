@@ -20,9 +20,11 @@ public class Commands
   down X Y | up X Y          mouse button down / up at X Y (pixels, 0 0 = bottom left), then a frame
   tap X Y                    down and up at X Y (a frame after each)
   swipe X1 Y1 X2 Y2          down at X1 Y1, a frame, moved (held) to X2 Y2, a frame, up there, a frame
-  click NAME                 tap the button (or toggle) named NAME; a name no object has clicks the
-                             on-screen GUI button of that text (the numbered music buttons)
-  show                       the open screens, their texts, the buttons that can be clicked, score and coins
+  click NAME                 tap the button (or toggle) named NAME once its screen has entered (at
+                             most 2 s of frames); a name no object has clicks the on-screen GUI
+                             button of that text (the numbered music buttons)
+  show                       the open screens (marked while entering or leaving), their texts, the
+                             buttons that can be clicked, score and coins
   prefs                      all PlayerPrefs
   open CLASS                 open a screen by its class name (e.g. SettingsMenuManager, MenuItemsManager)
   quit                       quit the game (OnApplicationQuit, prefs saved)";
@@ -129,12 +131,17 @@ public class Commands
 	#endregion
 
 	#region Click
-	// A tap on the named button: the mouse goes down at it, a frame, up at it with the click
-	// (onClick) on the up, a frame.
+	// A tap on the named button, as a player taps once its screen has entered (frames run while it
+	// enters, at most 100): the mouse goes down at it, a frame, up at it with the click (onClick) on
+	// the up, a frame.
 	string Click(string pName)
 	{
 		GameObject tObj = Clickable(pName);
-		if (tObj == null)
+		for (int i = 0; i < 100 && tObj != null && SceneKit.Animating(tObj.transform); i++)
+		{
+			Engine.RunFrames(1);
+		}
+		if (tObj == null || !tObj.activeInHierarchy)
 		{
 			if (GUIButtons().Contains(pName))
 			{
@@ -270,7 +277,8 @@ public class Commands
 			{
 				continue;
 			}
-			tOut.Append("\nscreen " + tObj.name + " (" + tScreen.GetType().Name + ")");
+			tOut.Append("\nscreen " + tObj.name + " (" + tScreen.GetType().Name + ")"
+				+ (SceneKit.Animating(tObj.transform) ? ", animating" : ""));
 			List<string> tTexts = new List<string>();
 			List<string> tButtons = new List<string>();
 			Collect(tObj.transform, tTexts, tButtons);
@@ -334,7 +342,8 @@ public class Commands
 	#region Open
 	// Opens a screen of that class: a ScreenManager prefab through LoadGUIItemManager (after closing
 	// the screens that manager has open), or a myScreenManager screen through LoadScreen (which
-	// closes the one open there; an open screen stays as it is).
+	// closes the one open there; an open screen stays as it is) after closing the ScreenManager
+	// screens, so that the alternative set is not played under the other.
 	string Open(string pClass)
 	{
 		Type tType = typeof(GUIItemsManager).Assembly.GetType(pClass);
@@ -351,15 +360,7 @@ public class Commands
 				{
 					if (tPrefab.GetComponent(tType) != null)
 					{
-						for (int i = tObj.transform.childCount - 1; i >= 0; i--)
-						{
-							GameObject tOpen = tObj.transform.GetChild(i).gameObject;
-							if (tOpen.GetComponent<GUIItemsManager>() != null)
-							{
-								tScreens.CloseGUIItemManager(tOpen.name);
-								UnityEngine.Object.Destroy(tOpen);
-							}
-						}
+						Close(tScreens);
 						tScreens.LoadGUIItemManager(tPrefab.name);
 						return Focus(tObj);
 					}
@@ -376,6 +377,13 @@ public class Commands
 						{
 							return pClass + " is open";
 						}
+						foreach (GameObject tOther in Engine.AllObjects())
+						{
+							if (tOther.GetComponent<ScreenManager>() != null)
+							{
+								Close(tOther.GetComponent<ScreenManager>());
+							}
+						}
 						tItems.LoadScreen(tScreen.name);
 						return Focus(tObj);
 					}
@@ -383,6 +391,20 @@ public class Commands
 			}
 		}
 		return "no " + pClass + " screen in this scene";
+	}
+
+	// Closes the screens pScreens has open.
+	static void Close(ScreenManager pScreens)
+	{
+		for (int i = pScreens.transform.childCount - 1; i >= 0; i--)
+		{
+			GameObject tOpen = pScreens.transform.GetChild(i).gameObject;
+			if (tOpen.GetComponent<GUIItemsManager>() != null)
+			{
+				pScreens.CloseGUIItemManager(tOpen.name);
+				UnityEngine.Object.Destroy(tOpen);
+			}
+		}
 	}
 
 	string Focus(GameObject pManager)

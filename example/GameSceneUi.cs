@@ -122,6 +122,9 @@ public static class GameSceneUi
 		PauseItemsManager tM = SceneKit.Screen<PauseItemsManager>("PauseScreenManager", pParent);
 		SceneKit.Text("Title", tM.gameObject, "PAUSED");
 		SceneKit.ItemButtons(tM.gameObject, tM, "ResumeBtn", "MenuBtn", "ReplayBtn");
+		// The HUD stops time as it opens this screen, and GUIAnimator runs on game time: the items
+		// enter at once and leave sliding, once Resume has started time again.
+		SceneKit.SlideTimes(tM.gameObject, 0f, 0.3f);
 		return Inactive(tM.gameObject);
 	}
 
@@ -135,6 +138,9 @@ public static class GameSceneUi
 		tM._CountDownSlider = SceneKit.Add<Slider>("CountDownSlider", tRoot);
 		SceneKit.Text("SpendText", tRoot, "revive for " + tM._NumberOfCoinstoDeduct + " coins");
 		SceneKit.ItemButtons(tRoot, tM, "SpendBtn", "WatchVideoBtn", "SkipBtn");
+		// Once its count has run out, the screen's Update closes it again each frame until it is
+		// gone: the items leave at once.
+		SceneKit.SlideTimes(tRoot, 0.3f, 0f);
 		return Inactive(tRoot);
 	}
 

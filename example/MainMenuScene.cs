@@ -6,7 +6,10 @@
  * screens in a myScreenManager ("AltScreenManager"), each named as their LoadScreen calls name it.
  * Every screen carries the objects, components and references its script reads; its buttons carry
  * the names its OnSelectedEvent switch handles. The screen prefabs are public so that other scenes
- * may list them too.
+ * may list them too. The menu's background camera changes colour (ColorRandomizer), a hint on the
+ * main menu fades after a while (GradualFadeCanvasGroup), the credits are pages a swipe turns
+ * (PanelScrolling), and the alternative menu's carousel is the game's ScrollSnap, told the page the
+ * outside HorizontalScrollSnap goes to.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -23,6 +26,8 @@ public static class MainMenuScene
 		GameObject tMusic = SceneKit.Obj("CheckBGMusic");
 		tMusic.AddComponent<AudioSource>();
 		tMusic.AddComponent<CheckBGMusic>()._AudioClips = SceneKit.Clips(SceneKit.MusicNames);
+		Camera tBackground = SceneKit.Obj("BGCamera").AddComponent<Camera>();
+		tBackground.gameObject.AddComponent<ColorRandomizer>()._BGCam = tBackground;
 
 		int tMaxLevel = UpgradeManager.Instance._MaxUpgradeLvl;
 		ScreenManager tScreens = SceneKit.Obj("ScreenManager_New").AddComponent<ScreenManager>();
@@ -73,7 +78,13 @@ public static class MainMenuScene
 		tM._FlowerFallHeavy2 = SceneKit.Particles("FlowerFallHeavy2", tRoot);
 		tM._CoinEffect = SceneKit.Particles("CoinEffect", tRoot);
 		tM._CoinEffect.gameObject.SetActive(false);
-		tM._TitleAnim = SceneKit.CurvesUI(SceneKit.Image("Title", tRoot).gameObject);
+		tM._TitleAnim = SceneKit.CurvesUI(SceneKit.Image("Title", tRoot).gameObject, eProperty_UI.Scale, SceneKit.Pulse(0.25f, 0.5f));
+		GameObject tHint = SceneKit.Ui("SwipeHint", tScroll);
+		tHint.AddComponent<CanvasGroup>();
+		SceneKit.Text("SwipeHintText", tHint, "swipe to choose your girl");
+		GradualFadeCanvasGroup tFade = tHint.AddComponent<GradualFadeCanvasGroup>();
+		tFade._Delay = 3f;
+		tFade._DeactiateAfterFade = true;
 		GameObject[] tButtons = SceneKit.GuiButtons(tRoot, "WatchVideoBtn", "FreeCoinsBtn", "CoinNoBtn", "CoinBtn",
 			"SettingsBtn", "AchievementsBtn", "PowerUpBtn", "InfoBtn", "TitleAnimBtn", "LeaderBoardBtn", "LeaderBoardBtnIOS");
 		tM._LeaderBoardAndroid = tButtons[9];
@@ -117,7 +128,7 @@ public static class MainMenuScene
 		}
 		GameObject[] tButtons = SceneKit.GuiButtons(tRoot, "BackBtn", "FreeCoinsBtn", "WatchVideoBtn", "CoinNoBtn");
 		tM._WatchVideo = tButtons[2];
-		SceneKit.Curves(tM._WatchVideo);
+		SceneKit.Curves(tM._WatchVideo, eProperty.Scale, SceneKit.Pulse(0.25f, 0.5f));
 		ClickToMessage tVideo = tM._WatchVideo.AddComponent<ClickToMessage>();
 		tVideo._Target = tRoot;
 		tVideo._Method = "FreeVideoBtn";
@@ -148,7 +159,7 @@ public static class MainMenuScene
 		tM._WingsRemainingText = SceneKit.Text("WingsRemainingText", tRoot);
 		GameObject[] tButtons = SceneKit.GuiButtons(tRoot, "BackBtn", "CoinBtn", "CoinNoBtn", "WatchVideoBtn");
 		tM._WatchVideo = tButtons[3];
-		SceneKit.Curves(tM._WatchVideo);
+		SceneKit.Curves(tM._WatchVideo, eProperty.Scale, SceneKit.Pulse(0.25f, 0.5f));
 		tM._CoinEffect = SceneKit.Particles("CoinEffect", tRoot);
 		GameObject tDown = SceneKit.Ui("DownPanel", tRoot);
 		SceneKit.Set(tM, "_DownPanel", tDown);
@@ -175,7 +186,8 @@ public static class MainMenuScene
 			tM._FreeSpinItems[i] = SceneKit.Image("FreeSpinItem" + i, tRoot).gameObject;
 		}
 		tM._RewardPanel = SceneKit.Image("RewardPanel", tRoot).gameObject;
-		SceneKit.Curves(tM._RewardPanel);
+		// The reward pops up: its scale grows from 0 to 1.
+		SceneKit.Curves(tM._RewardPanel, eProperty.Scale, AnimationCurve.Linear(0f, 0f, 0.3f, 1f))._ConsiderInialValues = false;
 		SceneKit.GuiButton("RewardClaimed", tM._RewardPanel);
 		return tRoot;
 	}
@@ -215,6 +227,13 @@ public static class MainMenuScene
 		GameObject tRoot = tM.gameObject;
 		tM._CoinText = SceneKit.Text("CoinText", tRoot);
 		tM._UpdatesAvailableObj = Badge("UpdatesAvailable", tRoot, out tM._UpdatesAvailableText);
+		// The credits: four pages side by side, a swipe moves one page.
+		PanelScrolling tPages = SceneKit.Ui("CreditsPages", tRoot).AddComponent<PanelScrolling>();
+		tPages.ContentRect = SceneKit.Ui("Content", tPages.gameObject).GetComponent<RectTransform>();
+		for (int i = 0; i < tPages._NumberOfPages; i++)
+		{
+			SceneKit.Text("Page" + i, tPages.ContentRect.gameObject, "credits " + (i + 1)).transform.localPosition = new Vector3(1000f * i - 1400f, 0f, 0f);
+		}
 		GameObject[] tButtons = SceneKit.GuiButtons(tRoot, "BackBtn", "AchievementsBtn", "SettingsBtn", "PowerUpBtn",
 			"LeaderBoardBtn", "LeaderBoardBtnIOS");
 		tM._LeaderBoardAndroid = tButtons[4];
@@ -237,6 +256,10 @@ public static class MainMenuScene
 		tMenu._CharacterScrolling = Characters(tScroll, tMenu);
 		tMenu._ScrollSnap = tScroll.AddComponent<HorizontalScrollSnap>();
 		tMenu._ScrollSnap._PageCount = tMenu._CharacterScrolling.Character.Length;
+		ScrollSnap tSnap = tScroll.AddComponent<ScrollSnap>();
+		tSnap._Content = tMenu._CharacterScrolling.Character[0].transform.parent.GetComponent<RectTransform>();
+		tSnap._SaveCharacterSelected = true;
+		tMenu._ScrollSnap.OnSelectionPageChangedEvent.AddListener(tSnap.GoTotargetPage);
 		tMenu.PlayButton = SceneKit.ItemButton("PlayBtn", tObj, tMenu);
 		tMenu.VideoPlayButton = SceneKit.ItemButton("BonusPlayBtn", tObj, tMenu);
 		tMenu._NumberOfTriesBoard = SceneKit.Ui("NumberOfTriesBoard", tObj);

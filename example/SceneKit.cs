@@ -6,6 +6,9 @@
  * Clicks: a GUIItem button (GuiButton) reports itself to the GUIItemsManager above it (GUIItem's own
  * wiring); an ItemsManager button (ItemButton) calls its screen's OnSelectedEvent with its own
  * GameObject through ClickToItemsManager, wired when the live copy wakes.
+ *
+ * Screens enter and leave: every button and every screen's background is a GUIItem that slides in
+ * from below the screen and back out (SlideIn), which GUIItemsManager.BeginEntry and ItemsManager play.
  */
 using System;
 using UnityEngine;
@@ -52,18 +55,28 @@ public static class SceneKit
 		return Add<Image>(pName, pParent);
 	}
 
-	// A Button with its Image and nothing wired.
+	// A Button with its Image, an item of its screen that slides in and out; nothing wired.
 	public static Button Button(string pName, GameObject pParent)
 	{
 		GameObject tObj = Ui(pName, pParent);
 		tObj.AddComponent<Image>();
-		return tObj.AddComponent<Button>();
+		Button tButton = tObj.AddComponent<Button>();
+		Slide<GUIItem>(tObj);
+		return tButton;
 	}
 
 	// A Button that is a plain GUIItem: its click reaches the GUIItemsManager above it.
 	public static GUIItem GuiButton(string pName, GameObject pParent)
 	{
-		return Button(pName, pParent).gameObject.AddComponent<GUIItem>();
+		return Button(pName, pParent).GetComponent<GUIItem>();
+	}
+
+	// Makes pObj (a UI object with an Image) a GUIItem T of its screen that slides in and out.
+	static T Slide<T>(GameObject pObj) where T : GUIItem
+	{
+		T tItem = pObj.AddComponent<T>();
+		pObj.AddComponent<SlideIn>();
+		return tItem;
 	}
 
 	// A Button of an ItemsManager screen: its click calls pManager.OnSelectedEvent(its GameObject).
@@ -84,18 +97,56 @@ public static class SceneKit
 		return tToggle;
 	}
 
-	// A Toggle that is a GUIItemToggle: each change reaches the GUIItemsManager above it.
+	// A Toggle that is a GUIItemToggle: each change reaches the GUIItemsManager above it; it slides
+	// in and out with its screen.
 	public static GUIItemToggle GuiToggle(string pName, GameObject pParent, bool pOn = false)
 	{
-		return Toggle(pName, pParent, pOn).gameObject.AddComponent<GUIItemToggle>();
+		return Slide<GUIItemToggle>(Toggle(pName, pParent, pOn).gameObject);
 	}
 
-	// A screen root: a UI object with a CanvasGroup and the screen's component T.
+	// A screen root: a UI object with a CanvasGroup, the screen's component T and its "Background"
+	// image, which slides in and out with the screen.
 	public static T Screen<T>(string pName, GameObject pParent = null) where T : Component
 	{
 		GameObject tObj = Ui(pName, pParent);
 		tObj.AddComponent<CanvasGroup>();
-		return tObj.AddComponent<T>();
+		T tScreen = tObj.AddComponent<T>();
+		Slide<GUIItem>(Image("Background", tObj).gameObject);
+		return tScreen;
+	}
+
+	// Sets the entry and exit times of the sliding items directly below pScreen.
+	public static void SlideTimes(GameObject pScreen, float pEntry, float pExit)
+	{
+		foreach (Transform tItem in pScreen.transform)
+		{
+			SlideIn tSlide = tItem.GetComponent<SlideIn>();
+			if (tSlide != null)
+			{
+				tSlide._EntryTime = pEntry;
+				tSlide._ExitTime = pExit;
+			}
+		}
+	}
+
+	// Whether the screen of pObj (the nearest GUIItemsManager or ItemsManager on it or above it) is
+	// entering or leaving.
+	public static bool Animating(Transform pObj)
+	{
+		for (Transform t = pObj; t != null; t = t.parent)
+		{
+			GUIItemsManager tGUIScreen = t.GetComponent<GUIItemsManager>();
+			if (tGUIScreen != null)
+			{
+				return tGUIScreen.IsAnimating;
+			}
+			ItemsManager tScreen = t.GetComponent<ItemsManager>();
+			if (tScreen != null)
+			{
+				return tScreen.State == eUI_ITEMS_MANAGER_STATE.Animating;
+			}
+		}
+		return false;
 	}
 
 	// Builds a prefab asset: objects made by pBuild are assets (no messages, not found), until copied.
@@ -157,31 +208,35 @@ public static class SceneKit
 		tField.SetValue(pTarget, pValue);
 	}
 
-	// A flat curve (0 everywhere): curve-driven parts keep still.
-	public static AnimationCurve Flat()
+	// A curve from 0 up to pTop and back to 0 over pTime seconds: added to a start value, it ends there.
+	public static AnimationCurve Pulse(float pTop, float pTime)
 	{
-		return AnimationCurve.Linear(0, 0, 1, 0);
+		return new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(pTime * 0.5f, pTop), new Keyframe(pTime, 0f));
 	}
 
-	// An AnimationWithCurves on pObj that does not start by itself and moves nothing.
-	public static AnimationWithCurves Curves(GameObject pObj)
+	// An AnimationWithCurves on pObj that does not start by itself and changes pProperty by pCurve on
+	// each axis.
+	public static AnimationWithCurves Curves(GameObject pObj, eProperty pProperty, AnimationCurve pCurve)
 	{
 		AnimationWithCurves tAnim = pObj.AddComponent<AnimationWithCurves>();
 		tAnim._SelfStart = false;
-		tAnim._Xcurve = Flat();
-		tAnim._Ycurve = Flat();
-		tAnim._Zcurve = Flat();
+		tAnim._ModifyProperty = pProperty;
+		tAnim._Xcurve = pCurve;
+		tAnim._Ycurve = pCurve;
+		tAnim._Zcurve = pCurve;
 		return tAnim;
 	}
 
-	// An AnimationWithCurves_UI on pObj (needs an Image) that does not start by itself.
-	public static AnimationWithCurves_UI CurvesUI(GameObject pObj)
+	// An AnimationWithCurves_UI on pObj (needs an Image) that does not start by itself and changes
+	// pProperty by pCurve on each axis.
+	public static AnimationWithCurves_UI CurvesUI(GameObject pObj, eProperty_UI pProperty, AnimationCurve pCurve)
 	{
 		AnimationWithCurves_UI tAnim = pObj.AddComponent<AnimationWithCurves_UI>();
 		tAnim._SelfStart = false;
-		tAnim._Xcurve = Flat();
-		tAnim._Ycurve = Flat();
-		tAnim._Zcurve = Flat();
+		tAnim._ModifyProperty = pProperty;
+		tAnim._Xcurve = pCurve;
+		tAnim._Ycurve = pCurve;
+		tAnim._Zcurve = pCurve;
 		return tAnim;
 	}
 
@@ -242,5 +297,35 @@ public class ClickToItemsManager : MonoBehaviour
 	void OnClick()
 	{
 		_Manager.OnSelectedEvent(gameObject);
+	}
+}
+
+// An item of a screen that enters from below the screen and leaves the same way, as a screen's items
+// are set up in the engine's editor. When it first wakes, where its screen has laid it out, it gets a
+// GUIAnimator and records that place as its Entry state and the place one screen height lower as its
+// Exit state (SetAnimationStateWithType records the layout, as the editor does), each played over
+// its time. It then waits below for its screen's entry; an item that wakes while its screen is not
+// entering (a screen that plays no entry, a part shown later) goes to its place at once.
+public class SlideIn : MonoBehaviour
+{
+	public float _EntryTime = 0.3f;
+	public float _ExitTime = 0.3f;
+
+	void Awake()
+	{
+		GUIAnimator tAnimator = gameObject.AddComponent<GUIAnimator>();
+		tAnimator.SetAnimationStateWithType(eAnimatedStateType.Entry);
+		transform.localPosition += new Vector3(0f, -Screen.height, 0f);
+		tAnimator.SetAnimationStateWithType(eAnimatedStateType.Exit);
+		tAnimator.GetAnimationStateWithType(eAnimatedStateType.Entry)._AnimationTime = _EntryTime;
+		tAnimator.GetAnimationStateWithType(eAnimatedStateType.Exit)._AnimationTime = _ExitTime;
+	}
+
+	void Start()
+	{
+		if (!SceneKit.Animating(transform))
+		{
+			GetComponent<GUIAnimator>().LoadAnimationStateWithType(eAnimatedStateType.Entry);
+		}
 	}
 }

@@ -145,6 +145,14 @@ public class Issue4MenuTests
 		Assert.False(PlayerPrefs.HasKey(CommonData._Tutorial));
 		Click(tCommands, "SettingsBtn");
 		SettingsMenuManager tSettings = Open<SettingsMenuManager>();
+		// It enters: its items slide up from below the screen, and a tap waits until they stand in place.
+		GUIAnimator tMusic = GameObject.Find("MusicBtn").GetComponent<GUIAnimator>();
+		Vector3 tPlace = tMusic.GetAnimationStateWithType(eAnimatedStateType.Entry)._Position;
+		Assert.True(tSettings.IsAnimating && tMusic.transform.localPosition.y < tPlace.y - 100f);
+		tMusic.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Assert.Equal(0, PlayerPrefs.GetInt("BGVolumeMute"));
+		Assert.True(Harness.RunUntil(() => !tSettings.IsAnimating, 20));
+		Assert.Equal(tPlace, tMusic.transform.localPosition);
 		Assert.Equal(1, PlayerPrefs.GetInt(CommonData._Tutorial));
 		Assert.Equal(1f, PlayerPrefs.GetFloat(CommonData._BGVolume));
 		Assert.Equal(1f, PlayerPrefs.GetFloat(CommonData._FXVolume));
@@ -300,7 +308,12 @@ public class Issue4MenuTests
 		Assert.Equal(tItem < 3 ? new[] { 100, 200, 500 }[tItem] : 0, tGot[0]);
 		Assert.Equal(new[] { tItem == 3 ? 1 : 0, tItem == 4 ? 1 : 0 }, new[] { tGot[1], tGot[2] });
 		Assert.Equal(tItem, Array.FindIndex(tSpin._FreeSpinItems, o => o.activeSelf));
+		// The reward panel pops up: its scale grows from 0 to 1.
+		Assert.True(Harness.RunUntil(() => tSpin._RewardPanel.activeSelf, 30));
+		tCommands.Run("frames 2");
+		Assert.InRange(tSpin._RewardPanel.transform.localScale.x, 0.05f, 0.5f);
 		tCommands.Run("frames 30");
+		Assert.Equal(Vector3.one, tSpin._RewardPanel.transform.localScale);
 		Click(tCommands, "RewardClaimed");
 		Assert.False(tSpin._RewardPanel.activeSelf);
 		Assert.False(tSpin._SpinNowBtn.interactable);

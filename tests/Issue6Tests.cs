@@ -42,7 +42,7 @@ public class Issue6Tests
 		Replay(pCommands, "click PlayBtn");
 		Die();
 		Assert.Equal("", pCommands.Run("click SkipBtn"));
-		Assert.True(Harness.RunUntil(() => Harness.Live<GameOverItemsManager>() != null && Harness.Live<GameOverItemsManager>().State == eUI_ITEMS_MANAGER_STATE.Settled, 10));
+		Assert.True(Harness.RunUntil(() => Harness.Live<GameOverItemsManager>() != null && Harness.Live<GameOverItemsManager>().State == eUI_ITEMS_MANAGER_STATE.Settled, 20));
 		return Harness.Live<GameOverItemsManager>();
 	}
 
@@ -257,9 +257,12 @@ public class Issue6Tests
 		Assert.Equal("", tCommands.Run("click ResumeBtn"));
 		Assert.Equal(eGameState.Resume, GameHandler.Instance._State);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.False(Active("PauseScreenManager"));
 		Frames(10);
 		Assert.True(GamePlayVariables._Player.transform.position.z > tZ + 1f);
+		// The pause screen plays its exit (its items slide down), then it is gone.
+		Assert.Equal(eUI_ITEMS_MANAGER_STATE.Animating, Harness.Live<PauseItemsManager>().State);
+		Frames(6);
+		Assert.False(Active("PauseScreenManager"));
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -277,7 +280,7 @@ public class Issue6Tests
 			tCommands.Run("key Escape");
 			Assert.Equal(eGameState.Resume, GameHandler.Instance._State);
 			Assert.Equal(1f, Time.timeScale);
-			Frames(2);
+			Frames(16);
 			Assert.False(Active("PauseScreenManager"));
 		}
 
@@ -357,7 +360,7 @@ public class Issue6Tests
 		Assert.True(Effect("CollectPowerParticle"));
 
 		Assert.True(Harness.RunUntil(() => GameHandler.Instance._State == eGameState.Resume, 200));
-		Frames(2);
+		Frames(16);
 		Assert.False(Active("TutorialUIItemsManager"));
 		Assert.True(Active("PauseBtn"));
 		Assert.Equal(0, PlayerPrefs.GetInt(CommonData._Tutorial, 1));

@@ -8,15 +8,20 @@ public class Issue8ScreenTests
 {
 	Commands mCommands;
 
-	// Opens the screen by the example's command; it settles.
+	// Opens the screen by the example's command (once one leaving is gone); it enters and settles.
 	T Open<T>() where T : Component
 	{
+		Assert.True(Harness.RunUntil(Settled<T>, 20));
 		Assert.Equal("", mCommands.Run("open " + typeof(T).Name));
-		Engine.RunFrames(2);
+		Assert.True(Harness.RunUntil(Settled<T>, 20));
+		return Harness.Live<T>();
+	}
+
+	// Whether no screen T is live or it has entered.
+	static bool Settled<T>() where T : Component
+	{
 		T tScreen = Harness.Live<T>();
-		if (tScreen is ItemsManager) Assert.Equal(eUI_ITEMS_MANAGER_STATE.Settled, (tScreen as ItemsManager).State);
-		else Assert.False((tScreen as GUIItemsManager).IsAnimating);
-		return tScreen;
+		return tScreen == null || !SceneKit.Animating(tScreen.transform);
 	}
 
 	// Clicks the buttons in turn.
@@ -36,9 +41,15 @@ public class Issue8ScreenTests
 		Assert.True(tMenu._CoinText.text == "100" && tMenu._UpdatesAvailableText.text == "0");
 		Click("WatchVideoBtn");
 		Assert.True(tMenu._CoinText.text == "120" && Pref(CommonData._TotalCoins) == 120);
+		// A swipe and the character buttons choose the character through the carousel (ScrollSnap).
+		PlayerPrefs.SetInt("RemainingTries2", 3);
+		Assert.Equal("", mCommands.Run("swipe 640 200 400 200"));
+		Assert.True(Pref("CharacterSelected") == 1 && tMenu._RemainingTriesText.text == "0 RUNS");
+		Click("Character2");
+		Assert.True(Pref("CharacterSelected") == 2 && tMenu._RemainingTriesText.text == "3 RUNS");
 		// A locked character with no runs left offers the bonus play, which grants five runs.
 		Click("Character1");
-		Assert.Equal(1, tMenu._ScrollSnap.CurrentPage);
+		Assert.True(Pref("CharacterSelected") == 1 && tMenu._ScrollSnap.CurrentPage == 1);
 		Assert.True(tMenu.VideoPlayButton.gameObject.activeSelf && !tMenu.PlayButton.gameObject.activeSelf);
 		Assert.Equal("0 RUNS", tMenu._RemainingTriesText.text);
 		Click("BonusPlayBtn");
@@ -62,7 +73,7 @@ public class Issue8ScreenTests
 		Assert.False(tSettings._MusicOnImageObj.activeSelf || tSettings._SFXOnImageObj.activeSelf || tSettings._TutorialOnImageObj.activeSelf);
 		Click("MusicBtn", "BackBtn");
 		Assert.True(Pref(CommonData._BGVolume + "Mute") == 0 && !CSoundManager.Instance.MusicPlayer.Mute);
-		Assert.True(Harness.Live<MenuItemsManager>() != null && !tSettings.gameObject.activeSelf);
+		Assert.True(Harness.RunUntil(() => !tSettings.gameObject.activeSelf, 20) && Harness.Live<MenuItemsManager>() != null);
 		// Opened again, it shows the saved states.
 		tSettings = Open<SettingsSCreenUIManager>();
 		Assert.True(tSettings._MusicOnImageObj.activeSelf && !tSettings._SFXOnImageObj.activeSelf && !tSettings._TutorialOnImageObj.activeSelf);
@@ -71,7 +82,7 @@ public class Issue8ScreenTests
 		Click("MusicBtn", "SoundBtn");
 		Assert.True(Pref("MusicStatus") == 1 && Pref("SoundStatus") == 1);
 		Click("BackBtn");
-		Assert.False(tPlain.gameObject.activeSelf);
+		Assert.True(Harness.RunUntil(() => !tPlain.gameObject.activeSelf, 20));
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -113,6 +124,7 @@ public class Issue8ScreenTests
 		Assert.True(tUpgrades._HeadStartCountsText.text == "11" && tUpgrades._WingsRemainingText.text == "available magic wings : 11");
 		// Too few coins: the store opens; leaving saves the levels.
 		Click("ButterflyButton");
+		Assert.True(Harness.RunUntil(() => !tUpgrades.gameObject.activeSelf, 20));
 		Assert.True(Harness.Live<StoreScreenUIItemsManager>() != null && Pref("2X") == 1);
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -124,8 +136,9 @@ public class Issue8ScreenTests
 		FreeSpinUIItemManager tSpin = Open<FreeSpinUIItemManager>();
 		Assert.Equal("REMAINING SPINS : 1", tSpin._NumberOfSpinsLeft.text);
 		Material tWheel = tSpin._SpinBonus.GetComponent<Renderer>().material;
+		float tTurned = tWheel.mainTextureOffset.x;
 		Engine.RunFrames(50);
-		Assert.InRange(tWheel.mainTextureOffset.x, 0.04f, 0.05f);		// the idle turn: 0.04 a second
+		Assert.InRange(tWheel.mainTextureOffset.x - tTurned, 0.035f, 0.045f);		// the idle turn: 0.04 a second
 		Click("SpinNowBtn");
 		Assert.True(Pref("NumberOfSpins") == 0 && !tSpin._SpinNowBtn.interactable);
 		Engine.RunFrames(100);
@@ -173,7 +186,7 @@ public class Issue8ScreenTests
 		LeaderBoardUIItemsManager tBoard = Open<LeaderBoardUIItemsManager>();
 		Assert.Equal("100", tBoard._CoinText.text);
 		Click("SignIntoGoogleBtn", "CoinBtn");
-		Assert.True(Harness.Live<StoreScreenUIItemsManager>() != null && !tBoard.gameObject.activeSelf);
+		Assert.True(Harness.RunUntil(() => !tBoard.gameObject.activeSelf, 20) && Harness.Live<StoreScreenUIItemsManager>() != null);
 		Open<LeaderBoardUIItemsManager>();
 		Click("BackBtn");
 		Assert.NotNull(Harness.Live<MenuItemsManager>());
