@@ -379,9 +379,10 @@ public class Commands
 						}
 						foreach (GameObject tOther in Engine.AllObjects())
 						{
-							if (tOther.GetComponent<ScreenManager>() != null)
+							ScreenManager tOtherScreens = tOther.GetComponent<ScreenManager>();
+							if (tOtherScreens != null)
 							{
-								Close(tOther.GetComponent<ScreenManager>());
+								Close(tOtherScreens);
 							}
 						}
 						tItems.LoadScreen(tScreen.name);
