@@ -63,9 +63,12 @@ public class AnimationWithCurves_UI : ActionScript
 			mInitialRot = transform.eulerAngles ;
 			mInitialScale = transform.localScale ;
 			
-			mInitialColor = mImage.color;
-			mInitialFillValue = mImage.fillAmount ;
-			mInitialAlpha = mImage.color.a ;
+			if(mImage != null)
+			{
+				mInitialColor = mImage.color;
+				mInitialFillValue = mImage.fillAmount ;
+				mInitialAlpha = mImage.color.a ;
+			}
 		}
 		
 		mfValue = 0.0f ;
@@ -200,7 +203,7 @@ public class AnimationWithCurves_UI : ActionScript
 			mTargetVector.y = _Ycurve.Evaluate(mfValue);
 			mTargetVector.z = _Zcurve.Evaluate(mfValue);						
 		
-			mT_Transform.eulerAngles = mTargetVector ;
+			mT_Transform.eulerAngles = mInitialRot + mTargetVector ;
 		}
 	}
 	

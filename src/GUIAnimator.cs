@@ -156,9 +156,9 @@ public class GUIAnimator : MonoBehaviour {
 	{
 		mbAnimation = false;
 		
-		// The caller's callback runs before the set is released.
-		mOnAnimationComplete();
+		// The set is released before the caller's callback runs, so the callback may start the next one.
 		StopAllActions();
+		mOnAnimationComplete();
 	}
 
 
@@ -262,7 +262,8 @@ public class GUIAnimator : MonoBehaviour {
 		{
 			_EditorStateExisting = false;
 			GUIAnimationState[] tAnimationStates = _GUIAnimationState;
-			// Copies every state of another type, in order, into an array one shorter.
+			// Copies every state of another type, in order, into an array one shorter, then cuts it to
+			// those copied (a type stored twice leaves no empty slot).
 			_GUIAnimationState = new GUIAnimationState[tAnimationStates.Length-1];
 			
 			int tnNewArrayIndex = 0;
@@ -274,6 +275,7 @@ public class GUIAnimator : MonoBehaviour {
 					tnNewArrayIndex++;
 				}
 			}
+			System.Array.Resize(ref _GUIAnimationState, tnNewArrayIndex);
 		}
 		else
 		{

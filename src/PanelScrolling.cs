@@ -17,6 +17,8 @@ public class PanelScrolling : MonoBehaviour {
 	void Start()
 	{
 		mScrollRectPos = ContentRect.transform.localPosition;
+		mScrollTargetPos = mScrollRectPos;
+		MoveToTargetPage(miTargetPage);
 		meScrollState = eScrollState.Animating;
 	}
 	void Update()
@@ -38,6 +40,7 @@ public class PanelScrolling : MonoBehaviour {
 		}
 		if(Input.GetMouseButtonUp(0))
 		{
+			meScrollState = eScrollState.Animating;
 			Vector3 lTouchEnded = Input.mousePosition;
 			if(Input.mousePosition.y >Screen.height*0.15f)
 			{

@@ -20,6 +20,7 @@ public class TextFadeAnimation : MonoBehaviour
 	void OnEnable() {
         myText = GetComponent<Text>();
         myColor = new Color(1, 1, 1, 1);
+        mfAlpha = 1;
         Time.timeScale = 0;
     }
 	
