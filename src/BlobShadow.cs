@@ -64,8 +64,7 @@ public class BlobShadow : MonoBehaviour
             {
                 mbVisible = true;
 
-                if (_StaticHeight)
-                    mShadowObject.SetActive(true);
+                mShadowObject.SetActive(true);
             }
 
             // if shadow grows with height
@@ -74,6 +73,7 @@ public class BlobShadow : MonoBehaviour
                 // invert shadow height so it increases in opaqueness as it gets closer
                 float tAlpha = 1.0f - tFinalShadowHeight;
                 mColor.a = tAlpha;
+                mMat.color = mColor;
             }
 
             // set shadow position and rotation
@@ -95,9 +95,18 @@ public class BlobShadow : MonoBehaviour
                     mShadowObject.SetActive(false);
                 // if no static height, just reduce shadow amount
                 else
+                {
                     mColor.a = 0.0f;
+                    mMat.color = mColor;
+                }
             }
         }
+    }
+
+    void OnDestroy()
+    {
+        if (mShadowObject != null)
+            Destroy(mShadowObject);
     }
 
     public void DisableShadow()

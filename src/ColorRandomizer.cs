@@ -54,7 +54,7 @@ public class ColorRandomizer : MonoBehaviour {
 
 	Color getRandomColor()
 	{
-		int		tRand = Random.Range(1, 5);
+		int		tRand = Random.Range(0, 5);
 		Color 	tColor = new Color(1, 1, 1);
 
 		switch (tRand) {

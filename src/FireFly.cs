@@ -107,6 +107,7 @@ public class FireFly : FlyingObject
         if(pSqMag <= _SqDistFar && !mbChaseActive)
         {
             mbChaseActive = true;
+            mChaseCount = 0.0f;
             meFlyObjectMode = eFlyObjectMode.Fly_Away;
         }
 

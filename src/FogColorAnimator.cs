@@ -32,6 +32,9 @@ public class FogColorAnimator : MonoBehaviour {
 	{
 		Color	tColor = pTargetColor;
 
+		if(mbAnimating) {
+			mStartColor = mCurColor;
+		}
 		mColorDiff.Set(tColor.r - mStartColor.x, tColor.g - mStartColor.y, tColor.b - mStartColor.z);
 		mCurColor.Set(mStartColor.x, mStartColor.y, mStartColor.z);
 		mbAnimating = true;

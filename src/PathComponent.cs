@@ -52,13 +52,19 @@ public class PathComponent : MonoBehaviour {
 		}
 		_FlyingObjects.Clear();
 
-		_CurrentPlaceHolderSet.ClearObstacles();
+		if( _CurrentPlaceHolderSet != null )
+		{
+			_CurrentPlaceHolderSet.ClearObstacles();
+		}
 	}
 
 	public void DisableAllObstacles()
 	{
 		Debug.Log( "Clear obstacles " + transform.name );
-		_CurrentPlaceHolderSet.ClearObstacles();
+		if( _CurrentPlaceHolderSet != null )
+		{
+			_CurrentPlaceHolderSet.ClearObstacles();
+		}
 
 		if( _ObstacleContainer != null )
 		{

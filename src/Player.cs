@@ -415,6 +415,7 @@ public class Player : MonoBehaviour, PlayerControlInterface, GameHandlerListnerI
 				
 				meState = ePlayerState.Running;
 				mAnimator.SetInteger("PlayerState", (int)meState);
+				SetColliderDataForState(meState);
 			}
 			
 			mbOnGround = true;

@@ -8,7 +8,7 @@ public class TutorialFly : MonoBehaviour {
 	
 	void OnTriggerEnter ( Collider other ) {
 		TutorialTrigger lTut	= TutorialTrigger._ActiveTutorialTrigger;
-		if(lTut != null) {
+		if(lTut != null && other.CompareTag("Player")) {
 			lTut.OnTutorialComplete(TutorialTrigger.eTutorialType.FireFly);
 		}
 		

@@ -9,8 +9,8 @@ public class TutorialPowerUp : MonoBehaviour {
 	void OnTriggerEnter ( Collider other ) {
 		
 		TutorialTrigger lTut	= TutorialTrigger._ActiveTutorialTrigger;
-		if(lTut != null) {
-			lTut.OnTutorialComplete(TutorialTrigger.eTutorialType.FireFly);
+		if(lTut != null && other.CompareTag("Player")) {
+			lTut.OnTutorialComplete(TutorialTrigger.eTutorialType.PowerUp);
 		}
 		
 		if(other.CompareTag("Player")) {

@@ -105,6 +105,11 @@ public class TutorialUIItemsManager : ItemsManager
 				EnableTutorial(5);
 				break;
 			}
+		case TutorialImages.None:
+			{
+				EnableTutorial(-1);
+				break;
+			}
 		}
 	}
     

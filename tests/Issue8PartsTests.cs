@@ -300,9 +300,9 @@ public class Issue8PartsTests
 		Camera tBack = new GameObject("BGCam").AddComponent<Camera>();
 		tBack.gameObject.AddComponent<ColorRandomizer>()._BGCam = tBack;
 		Engine.RunFrames(1);
-		// It starts on one of its colours 1 to 4 (Random.Range(1, 5) never gives 0) and moves on.
+		// It starts on one of its five colours and moves on.
 		Color tStart = tBack.backgroundColor;
-		Color[] tPalette = { new Color(157, 104, 138) / 255, new Color(74, 168, 161) / 255, new Color(151, 91, 113) / 255, new Color(219, 145, 87) / 255 };
+		Color[] tPalette = { new Color(236, 137, 158) / 255, new Color(157, 104, 138) / 255, new Color(74, 168, 161) / 255, new Color(151, 91, 113) / 255, new Color(219, 145, 87) / 255 };
 		Assert.Contains(tPalette, c => Mathf.Abs(c.r - tStart.r) + Mathf.Abs(c.g - tStart.g) + Mathf.Abs(c.b - tStart.b) < 0.03f);
 		Engine.RunFrames(150);
 		Assert.True(RenderSettings.fogColor == tBack.backgroundColor && tStart != tBack.backgroundColor);
