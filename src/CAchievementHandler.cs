@@ -26,7 +26,7 @@ public class CAchievementHandler : MonoBehaviour {
 	#region Methods
 	public void Initialize() {
 		_AchievementList = new List<CAchievement>();
-		string lAchievements = null;
+		string lAchievements = PlayerPrefs.GetString(CommonData._AchievementData_Ios, null);
 		if(lAchievements != null) {
 			LoadSavedAchievementSet();
 		}

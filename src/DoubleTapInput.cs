@@ -57,6 +57,8 @@ public class DoubleTapInput : MonoBehaviour
 
             if (pTapCount >= 2)
             {
+                pTapCount = 0;
+                mfCount = 0;
                 GamePlayVariables._Player.ActivateWings();
                 Time.timeScale = 1;
                

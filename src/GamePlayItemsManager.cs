@@ -262,6 +262,7 @@ public class GamePlayItemsManager : ItemsManager , GamePlayStatsUpdateInterface 
 			PlayerPrefs.SetInt (CommonData._TotalCoins, liTotalCoins);
 			SetPowerUpCount ();
 			UpdatePowerUpCountText ();
+			ChangeWingsCountObjColorToRed (false);
 		}
 	}
 
@@ -276,7 +277,7 @@ public class GamePlayItemsManager : ItemsManager , GamePlayStatsUpdateInterface 
 	private void CheckMouseInput(){
 		if (Instance._SubScreen == SubScreen.eNone) {
 			if( pTapCount	>	0	){
-				mfCount					+=	0.02f;
+				mfCount					+=	Time.deltaTime;
 				
 				if( mfCount	>=	mfDoubleTapDuration	){
 					mfCount			=	0;
@@ -301,6 +302,8 @@ public class GamePlayItemsManager : ItemsManager , GamePlayStatsUpdateInterface 
 					pTapCount++;
 					
 					if (pTapCount >= 2) {
+						pTapCount		=	0;
+						mfCount			=	0;
 						if( miWingsCount <= 0	){
 							int liTotalCoins = PlayerPrefs.GetInt(CommonData._TotalCoins);
 							if( liTotalCoins >= 200	){

@@ -197,7 +197,7 @@ public class MissionsItemsManager : ItemsManager {
 			if(_AchievementStatus[i] == AchievementStatus.eCompleted)
 				miCompletedAchievement++;
 		}
-		if(miCompletedAchievement >= 3)
+		if(miCompletedAchievement >= 3 && ObjectiveHandler.Instance.GetObjectives ().Count == 3)
 		{
 			miMultiplierCount ++;
 			SetMultiplierText();

@@ -95,7 +95,6 @@ public class MissionsMenuManager : GUIItemsManager
 			Close ();
 			break;
 		case "InfoBtn":
-			CSoundManager.Instance.SFXPlayer.Play ("Button_Click");
 			_ScreenManager.CloseGUIItemManager (name);
 			_ScreenManager.LoadGUIItemManager ("CreditsScreenUIItemsManager");
 			Close ();

@@ -91,10 +91,7 @@ public class ReviveScreenManager : ItemsManager
 
             case "WatchVideoBtn":
                 {
-                    GamePlayVariables._Player.Revive();
-                    GamePlayItemsManager.Instance.Continue();
-                    _ScreenManager.CloseScreen(transform.name);
-                    StopCoroutine("CountDown");
+                    ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_Video_Ads, "1", ShowVideoAds);
                     break;
                 }
             case "SkipBtn":
@@ -119,6 +116,17 @@ public class ReviveScreenManager : ItemsManager
         if (Input.GetMouseButton(0))
         {
             miTemp -= 5;
+        }
+    }
+    // The revive is the reward of a watched video, given while this screen is still up.
+    void ShowVideoAds(eEXTERNAL_REQ_TYPE reqType, string requestedId, string receivedStatus)
+    {
+        if (reqType == eEXTERNAL_REQ_TYPE.Show_Video_Ads && requestedId == "1" && receivedStatus == "true" && State == eUI_ITEMS_MANAGER_STATE.Settled)
+        {
+            GamePlayVariables._Player.Revive();
+            GamePlayItemsManager.Instance.Continue();
+            _ScreenManager.CloseScreen(transform.name);
+            StopCoroutine("CountDown");
         }
     }
     #endregion Input Related

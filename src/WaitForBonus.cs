@@ -55,6 +55,7 @@ public class WaitForBonus  {
 		{	
 			_RemainingTime = 0;
 			TimerComplete();
+			return;
 		}else if(_RemainingTime >=mMaxWaitTime)
 		{
 		    _RemainingTime = mMaxWaitTime;

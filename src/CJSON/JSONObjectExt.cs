@@ -35,6 +35,12 @@ namespace CJSON
         {
             JSONObject ret = null;
 
+            // A null value (a null entry of a list or dictionary) becomes a JSON null.
+            if(o == null)
+            {
+                return new JSONObject(JSONObject.Type.NULL);
+            }
+
             // Types are compared exactly. Subclasses, generic lists and dictionaries with other
             // value types match no branch and leave ret null, including when they are nested
             // inside a list or dictionary.
