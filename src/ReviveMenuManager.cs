@@ -85,6 +85,7 @@ public class ReviveMenuManager : GUIItemsManager
 			break;		
 		case "WatchVideoBtn":
 			mbEntryComplete = false;
+			ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_Video_Ads, "1", ShowVideoAds);
 			break;
 		case "SkipBtn":
 			OnBackButtonPressed ();

@@ -265,6 +265,9 @@ public class Issue8ScreenTests
 		Click("SpendBtn");
 		Assert.True(Harness.Live<ReviveMenuManager>() == null && Pref(CommonData._TotalCoins) == 300);
 		Open<ReviveMenuManager>();
+		Click("WatchVideoBtn");		// the host page answers "watched": a revive, one fewer paid continue
+		Assert.True(Harness.Live<ReviveMenuManager>() == null && CommonData._ContinuesReviveCount == 1);
+		Open<ReviveMenuManager>();
 		Click("SkipBtn");
 		Assert.True(Harness.Live<ReviveMenuManager>() == null && Harness.Live<GameOverItemsManager>() != null);
 		Assert.Empty(Engine.Exceptions);
