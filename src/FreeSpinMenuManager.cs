@@ -114,9 +114,12 @@ public class FreeSpinMenuManager : GUIItemsManager {
 		case "EarnSpinBtn"	:{}	break;
 			
 		case "SpinNowBtn"	:{
-			// The count is decremented and saved before the wheel turns. Input is disabled so a
-			// second tap can't start another spin; ShowRewardPopup turns input back on.
-			CheckForSpin();
+			// The count is decremented and saved before the wheel turns; with no spin left the tap
+			// does nothing. Input is disabled so a second tap can't start another spin;
+			// ShowRewardPopup turns input back on.
+			if( !CheckForSpin() ) {
+				break;
+			}
 			SetNumberOfSpins();
 			DisableUIInteractions();
 			
@@ -221,13 +224,16 @@ public class FreeSpinMenuManager : GUIItemsManager {
 		UpdateTheSpinsText();
 	}
 
-	void CheckForSpin() {
-		// The count is only decremented while spins remain, so it never goes below zero.
+	bool CheckForSpin() {
+		// The count is only decremented while spins remain, so it never goes below zero; false
+		// when no spin was left.
 		if( miNumberofSpinsLeft > 0 ) {
 			miNumberofSpinsLeft --;
 			_PanelScrolling10.CanScroll(true);
 			UpdateTheSpinsText();
+			return true;
 		}
+		return false;
 	}
 	
 	void EnableSpinButton() {
@@ -292,7 +298,7 @@ public class FreeSpinMenuManager : GUIItemsManager {
 			_CurWingsCount += pNumberOfWings;
 			PlayerPrefs.SetInt( CommonData._WingsCount, _CurWingsCount );
 		}else {
-			PlayerPrefs.SetInt( CommonData._WingsCount, 10 );
+			PlayerPrefs.SetInt( CommonData._WingsCount, 10 + pNumberOfWings );
 		}
 	}
 

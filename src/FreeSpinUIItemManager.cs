@@ -226,7 +226,7 @@ public class FreeSpinUIItemManager : ItemsManager
 		}
 		else
 		{
-			PlayerPrefs.SetInt(CommonData._WingsCount,10);
+			PlayerPrefs.SetInt(CommonData._WingsCount,10+pNumberOfWings);
 		}
 	}
 

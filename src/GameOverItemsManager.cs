@@ -211,6 +211,7 @@ public class GameOverItemsManager : ItemsManager {
         }
         else
         {
+            lCoins += GamePlayVariables._PlayerCoins;
             PlayerPrefs.SetInt(CommonData._TotalCoins, lCoins);
         }
         _CoinText.text = string.Empty + lCoins;

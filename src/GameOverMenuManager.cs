@@ -311,7 +311,7 @@ public class GameOverMenuManager : GUIItemsManager {
 		// With a saved total, the run's coins are added and GamePlayVariables._PlayerCoins is
 		// zeroed, so a second enable adds nothing. For example, a total of 1200 plus a run of 80
 		// stores 1280. The run amount is copied into UpgradeManager only while _isCoinUpgraded is
-		// false. With no saved total, 100 is stored and the run's coins are not added.
+		// false. With no saved total, 100 is stored first and the run's coins are added to it.
 		int lcurCoinCount = 100;
 		
 		if( PlayerPrefs.HasKey( CommonData._TotalCoins )) {
@@ -326,6 +326,8 @@ public class GameOverMenuManager : GUIItemsManager {
 			GamePlayVariables._PlayerCoins = 0;
 		}else {
 			PlayerPrefs.SetInt( CommonData._TotalCoins, lcurCoinCount  );
+			SetCoinText();
+			return;
 		}
 		
 		this._TotalCoinText.text = string.Empty + lcurCoinCount;
@@ -448,14 +450,15 @@ public class GameOverMenuManager : GUIItemsManager {
 		float lSliderValue = 0f;
 		// When the run beats miTopScore, the high-score bar shows top divided by current and the
 		// current bar fills completely. Otherwise the current bar is 0.3 plus 0.7 times the ratio
-		// to the top score: 400 against 800 gives 0.65, and equal scores give 1.0.
+		// to the top score: 400 against 800 gives 0.65, and equal scores give 1.0 (0 against a top
+		// of 0 gives 0.3).
 		if( miCurrentScore > miTopScore) {
 			float lHighScorePercent = (float)miTopScore/(float)miCurrentScore;
 			_HiScoreSlider.value = lHighScorePercent;
 			lSliderValue = 1.0f;
 		}else {
 			_HiScoreSlider.value = 1.0f;
-			lSliderValue = 0.3f + ((float)miCurrentScore/(float)miTopScore*0.7f);
+			lSliderValue = 0.3f + ((float)miCurrentScore/(float)Mathf.Max( miTopScore, 1 )*0.7f);
 		}
 		return lSliderValue;
 	}
@@ -476,8 +479,8 @@ public class GameOverMenuManager : GUIItemsManager {
 		}
 		
 		// Uses >= because a new best already sits in slot 0 and equals miTopScore. A tie with the
-		// old best also shows the effect.
-		if( miCurrentScore >= miTopScore) {
+		// old best also shows the effect; a score of 0 never does.
+		if( miCurrentScore >= miTopScore && miCurrentScore > 0 ) {
 			_CurScoreTitleText.text = "New Hi Score";
 			_NewHighScoreEffect.Play();
 		}

@@ -67,6 +67,7 @@ public class PauseMenuManager : GUIItemsManager {
 			Coins = PlayerPrefs.GetInt (CommonData._TotalCoins) + GamePlayVariables._PlayerCoins;
 			PlayerPrefs.SetInt (CommonData._TotalCoins, Coins);
 		} else {
+			Coins += GamePlayVariables._PlayerCoins;
 			PlayerPrefs.SetInt (CommonData._TotalCoins, Coins);
 		}
 	}

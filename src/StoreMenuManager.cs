@@ -253,7 +253,7 @@ public class StoreMenuManager : GUIItemsManager
 		
 		_CoinText.text = string.Empty+(mCoins+pCoins);
 		
-		if(mCoins>999999)
+		if((mCoins+pCoins)>999999)
 			_CoinText.transform.localScale = Vector3.one*0.32f;
 	}
 	

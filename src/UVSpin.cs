@@ -39,7 +39,7 @@ public class UVSpin : MonoBehaviour {
         uvPaging.x = (1.0f/(float)_NumberOfItems);
         mStartUv = new Vector2(0, 0);
         mSelectedItem = Random.Range(0, _NumberOfItems);
-        int lTotalItems = mSelectedItem + (Random.Range((int)_RangeNumberOfSpins.x, (int)_RangeNumberOfSpins.y) * _NumberOfItems);
+        int lTotalItems = mSelectedItem + (Random.Range((int)_RangeNumberOfSpins.x, (int)_RangeNumberOfSpins.y + 1) * _NumberOfItems);
         mfDuration = (lTotalItems + _ItemOffSet) * _DurationPerItem; 
         mDestUv.x = (lTotalItems + _ItemOffSet) * uvPaging.x;
         mDiffUv = mDestUv - mStartUv;

@@ -149,6 +149,7 @@ public class UpgradesItemsManager : ItemsManager {
 		}
 		miTotalCoins = liTotalCoinsAdded + pCoins;
 		_CoinText.text = string.Concat (string.Empty, liTotalCoinsAdded + pCoins);
+		CheckForInteracteble ();
 	}
 
 	private void IncreaseWingsCount(){

@@ -19,7 +19,7 @@ public class myScreenManager : MonoBehaviour {
 			return;
 		}
 		for (int i = 0; i < UIScreens.Length; i++) {
-			if( UIScreens[i].activeSelf	){
+			if( UIScreens[i].activeSelf	&&	UIScreens[i].name	!=	pScreenName	){
 				UIScreens[i].GetComponent<ItemsManager>().Close();
 			}
 			else	if( UIScreens[i].name	==	pScreenName	){
