@@ -15,6 +15,17 @@ public static class Harness
 		return Program.Start();
 	}
 
+	// A new game from the menu into a run; pTutorial < 0 leaves the preference unset (the tutorial).
+	public static Commands Play(int pTutorial)
+	{
+		Commands tCommands = StartGame();
+		if (pTutorial >= 0) PlayerPrefs.SetInt(CommonData._Tutorial, pTutorial);
+		Assert.Equal("", tCommands.Run("click PlayBtn"));
+		Assert.True(RunUntil(() => Engine.LoadedSceneName == "GameScene" && Live<Player>() != null, 400));
+		Engine.RunFrames(2);
+		return tCommands;
+	}
+
 	// Empties the engine, the prefs and the statics that outlive a scene.
 	public static void Fresh()
 	{

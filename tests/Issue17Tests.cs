@@ -4,21 +4,11 @@ using Xunit;
 
 public class Issue17Tests
 {
-	// A new game from the menu into a run; pTutorial < 0 leaves the preference unset (the tutorial).
-	static Commands Play(int pTutorial)
-	{
-		Commands tCommands = Harness.StartGame();
-		if (pTutorial >= 0) PlayerPrefs.SetInt(CommonData._Tutorial, pTutorial);
-		tCommands.Run("click PlayBtn");
-		Assert.True(Harness.RunUntil(() => Engine.LoadedSceneName == "GameScene" && Harness.Live<Player>() != null));
-		return tCommands;
-	}
-
 	#region 7. Tutorial power-up
 	[Fact]
 	public void ThePowerUpTakenInsideItsHintZoneCompletesThatHint()
 	{
-		Commands tCommands = Play(-1);
+		Commands tCommands = Harness.Play(-1);
 		foreach (string tKey in new[] { "UpArrow", "DownArrow", "LeftArrow", "RightArrow" })
 		{
 			Assert.True(Harness.RunUntil(() => Time.timeScale == 0f, 300), tKey);
@@ -40,7 +30,7 @@ public class Issue17Tests
 	[Fact]
 	public void AShadowThatGrowsWithHeightFadesAsThePlayerJumps()
 	{
-		Commands tCommands = Play(0);
+		Commands tCommands = Harness.Play(0);
 		Player tPlayer = GamePlayVariables._Player;
 		tPlayer.GetComponent<BlobShadow>()._StaticHeight = false;
 		tCommands.Run("key UpArrow");
@@ -55,7 +45,7 @@ public class Issue17Tests
 	[Fact]
 	public void ASegmentWithoutPlaceholderSetsIsRemovedBehindThePlayer()
 	{
-		Commands tCommands = Play(0);
+		Commands tCommands = Harness.Play(0);
 		PathManager tPath = Harness.Live<PathManager>();
 		tPath._PathComponents[0].GetComponent<PathComponent>()._PlaceHolderSet = new PlaceHolderSet[0];
 		tCommands.Run("click HeadStart");

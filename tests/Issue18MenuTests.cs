@@ -13,11 +13,7 @@ public class Issue18MenuTests
 	// In a run (no tutorial) that has collected pCoins, when no coin total has been saved yet.
 	void InGameWithNoTotal(int pCoins)
 	{
-		mCommands = Harness.StartGame();
-		PlayerPrefs.SetInt(CommonData._Tutorial, 0);
-		Run("click PlayBtn");
-		Assert.True(Harness.RunUntil(() => Engine.LoadedSceneName == "GameScene", 400));
-		Engine.RunFrames(2);
+		mCommands = Harness.Play(0);
 		GamePlayVariables._PlayerCoins = pCoins;
 		PlayerPrefs.DeleteKey(CommonData._TotalCoins);
 	}

@@ -6,22 +6,11 @@ using Xunit;
 
 public class Issue18Tests
 {
-	// From the main menu into a run without the tutorial.
-	static Commands Play()
-	{
-		Commands tCommands = Harness.StartGame();
-		PlayerPrefs.SetInt(CommonData._Tutorial, 0);
-		tCommands.Run("click PlayBtn");
-		Assert.True(Harness.RunUntil(() => Engine.LoadedSceneName == "GameScene"));
-		Engine.RunFrames(5);
-		return tCommands;
-	}
-
 	#region 4 Taps after a double tap
 	[Fact]
 	public void ThreeQuickTapsPutOnWingsOnce()
 	{
-		Commands tCommands = Play();
+		Commands tCommands = Harness.Play(0);
 		Engine.RunFrames(20);
 		int tWings = PlayerPrefs.GetInt(CommonData._WingsCount);
 		for (int i = 0; i < 3; i++) tCommands.Run("tap 640 360");
@@ -34,7 +23,7 @@ public class Issue18Tests
 	[Fact]
 	public void TheVideoReviveWaitsForTheWatchedVideo()
 	{
-		Commands tCommands = Play();
+		Commands tCommands = Harness.Play(0);
 		Assert.True(Harness.RunUntil(() => Harness.Live<ReviveScreenManager>() != null && Harness.Live<ReviveScreenManager>().State == eUI_ITEMS_MANAGER_STATE.Settled));
 		// A page that shows no video: the request goes unanswered, and the player stays dead.
 		System.Action<string, object[]> tPage = Application.ExternalCallHandler;
@@ -59,7 +48,7 @@ public class Issue18Tests
 	[Fact]
 	public void AchievementProgressSavedAtQuitIsLoadedOnTheNextStart()
 	{
-		Commands tCommands = Play();
+		Commands tCommands = Harness.Play(0);
 		tCommands.Run("key UpArrow");
 		tCommands.Run("frames 20");
 		System.Func<int> tJumps = () => CAchievementHandler.Instance.GetAchievements().Single(a => a._CollectionType == "Jump_Normal")._CollectedCount;

@@ -198,11 +198,7 @@ public class Issue8ScreenTests
 	// A run without the tutorial, just begun.
 	void InGame()
 	{
-		mCommands = Harness.StartGame();
-		PlayerPrefs.SetInt(CommonData._Tutorial, 0);
-		Click("PlayBtn");
-		Assert.True(Harness.RunUntil(() => Engine.LoadedSceneName == "GameScene", 400));
-		Engine.RunFrames(2);
+		mCommands = Harness.Play(0);
 	}
 
 	[Fact]
