@@ -1,8 +1,8 @@
-// Issue 16: curve and GUI animations, the credits pages and the fading hint, run as the game runs them.
+// Curve and GUI animations, the credits pages and the fading hint, run as the game runs them.
 using UnityEngine;
 using Xunit;
 
-public class Issue16Tests
+public class AnimationTests
 {
 	#region 1 AnimationWithCurves_UI without an Image
 	[Fact]

@@ -1,4 +1,4 @@
-// Issue 6: the game scene's screens (death and revive, game over, pause, tutorial, mission popup),
+// The game scene's screens (death and revive, game over, pause, tutorial, mission popup),
 // driven through the example's typed commands. With Tutorial 0 the player runs in the middle lane of
 // the first segment and dies on its half totem (z 42), one second later the revive screen opens.
 using System.Linq;
@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class Issue6Tests
+public class GameScreenTests
 {
 	#region Helpers
 	// A new game from the menu into a run; pTutorial < 0 leaves the preference unset.

@@ -1,4 +1,4 @@
-// Issue 8, items 1-7: the parts without a screen of their own, run as their users run them.
+// The parts without a screen of their own, run as their users run them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class Issue8PartsTests
+public class PartsTests
 {
 	class Waiter : CRegisterObserverInterface
 	{

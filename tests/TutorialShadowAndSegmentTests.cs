@@ -1,8 +1,8 @@
-// Issue 17: the tutorial's power-up hint, the player's blob shadow, a segment without placeholder sets.
+// The tutorial's power-up hint, the player's blob shadow, a segment without placeholder sets.
 using UnityEngine;
 using Xunit;
 
-public class Issue17Tests
+public class TutorialShadowAndSegmentTests
 {
 	#region 7. Tutorial power-up
 	[Fact]

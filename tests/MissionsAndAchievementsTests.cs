@@ -1,4 +1,4 @@
-// Issue 7: missions, achievements and the host page's answers, through the game's own classes.
+// Missions, achievements and the host page's answers, through the game's own classes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -6,7 +6,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Issue7Tests
+public class MissionsAndAchievementsTests
 {
 	#region Helpers
 	static List<Objective> Missions => ObjectiveHandler.Instance.GetObjectives();
@@ -45,7 +45,7 @@ public class Issue7Tests
 	[Fact]
 	public void MissionsCountInARunAndGoOnFromTheSavedSetOnTheNextStart()
 	{
-		string tFile = Path.Combine(Path.GetTempPath(), "issue7-" + Guid.NewGuid().ToString("N") + ".prefs");
+		string tFile = Path.Combine(Path.GetTempPath(), "missions-" + Guid.NewGuid().ToString("N") + ".prefs");
 		try
 		{
 			Harness.Fresh();

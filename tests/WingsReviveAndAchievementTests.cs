@@ -1,10 +1,10 @@
-// Issue 18: wings taps, the video revive and saved achievements, played through the example's commands.
+// Wings taps, the video revive and saved achievements, played through the example's commands.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Issue18Tests
+public class WingsReviveAndAchievementTests
 {
 	#region 4 Taps after a double tap
 	[Fact]

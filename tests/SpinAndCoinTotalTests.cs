@@ -1,8 +1,8 @@
-// Issue 18 (menu screens' share): the free-spin wheel and the coins of a run, through the example's commands.
+// The free-spin wheel and the coins of a run, through the example's commands.
 using UnityEngine;
 using Xunit;
 
-public class Issue18MenuTests
+public class SpinAndCoinTotalTests
 {
 	Commands mCommands;
 

@@ -1,4 +1,4 @@
-// Issue 4: the menu scene's jobs from a fresh start, typed as a user types them (taps through the example's
+// The menu scene's jobs from a fresh start, typed as a user types them (taps through the example's
 // commands), checked in the screens' texts, buttons and PlayerPrefs.
 using System;
 using System.IO;
@@ -6,7 +6,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Issue4MenuTests
+public class MenuSceneTests
 {
 	#region Helpers
 	static void Click(Commands pCommands, string pName)

@@ -1,4 +1,4 @@
-// Issue 5: the game scene's run (movement, level, collectibles, power-ups, obstacles), played from
+// The game scene's run (movement, level, collectibles, power-ups, obstacles), played from
 // the main menu's Play with the Tutorial preference 0. The first plain segment is always laid first:
 // in the middle lane its first obstacle is the half totem at z 42.
 using System.Linq;
@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class Issue5Tests
+public class RunTests
 {
 	#region Helpers
 	static Player Play(Commands pCommands)

@@ -1,10 +1,10 @@
-// Issue 8, item 8: the alternative screens, opened by the example's open command.
+// The alternative screens, opened by the example's open command.
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-public class Issue8ScreenTests
+public class AlternativeScreenTests
 {
 	Commands mCommands;
 
