@@ -74,29 +74,29 @@ public class BonusTimer : MonoBehaviour,WaitForBonusInterface
 		if(_Text != null)
 		{
 			int lTempSeconds = seconds;
-			int liHoursTens = lTempSeconds / 3600;
-			int liHoursFirstDigit = liHoursTens / 10;
-			int liHoursSecondDigit = liHoursTens % 10;
-			string liHoursFirstDigitString = (liHoursFirstDigit <= 0)?"0":(string.Empty+liHoursFirstDigit);
-			lTempSeconds-=(liHoursFirstDigit*10*3600);
-			string liHoursSecondDigitString = (liHoursSecondDigit <= 0)?"0":(string.Empty+liHoursSecondDigit);
-			lTempSeconds -=liHoursSecondDigit*3600;
+			int liHours = lTempSeconds / 3600;
+			int liFirstDigit = liHours / 10;
+			int liSecondDigit = liHours % 10;
+			string liHoursFirstDigitString = (liFirstDigit <= 0)?"0":(string.Empty+liFirstDigit);
+			lTempSeconds-=(liFirstDigit*10*3600);
+			string liHoursSecondDigitString = (liSecondDigit <= 0)?"0":(string.Empty+liSecondDigit);
+			lTempSeconds -=liSecondDigit*3600;
 
-			int liMinutesTens = lTempSeconds/ 60;
-			liHoursFirstDigit = liMinutesTens / 10;
-			liHoursSecondDigit = liMinutesTens % 10;
-			string liMinFirstDigitString = (liHoursFirstDigit <= 0)?"0":(string.Empty+liHoursFirstDigit);
-			lTempSeconds-=(liHoursFirstDigit*10*60);
-			string liMinSecondDigitString = (liHoursSecondDigit <= 0)?"0":(string.Empty+liHoursSecondDigit);
-			lTempSeconds -=liHoursSecondDigit*60;
+			int liMinutes = lTempSeconds/ 60;
+			liFirstDigit = liMinutes / 10;
+			liSecondDigit = liMinutes % 10;
+			string liMinFirstDigitString = (liFirstDigit <= 0)?"0":(string.Empty+liFirstDigit);
+			lTempSeconds-=(liFirstDigit*10*60);
+			string liMinSecondDigitString = (liSecondDigit <= 0)?"0":(string.Empty+liSecondDigit);
+			lTempSeconds -=liSecondDigit*60;
 
-			int liSecondsTens = lTempSeconds;
-			liHoursFirstDigit = liSecondsTens / 10;
-			liHoursSecondDigit = liSecondsTens % 10;
-			string liSecFirstDigitString = (liHoursFirstDigit <= 0)?"0":(string.Empty+liHoursFirstDigit);
-			lTempSeconds-=(liHoursFirstDigit*10);
-			string liSecSecondDigitString = (liHoursSecondDigit <= 0)?"0":(string.Empty+liHoursSecondDigit);
-			lTempSeconds -=liHoursSecondDigit;
+			int liSeconds = lTempSeconds;
+			liFirstDigit = liSeconds / 10;
+			liSecondDigit = liSeconds % 10;
+			string liSecFirstDigitString = (liFirstDigit <= 0)?"0":(string.Empty+liFirstDigit);
+			lTempSeconds-=(liFirstDigit*10);
+			string liSecSecondDigitString = (liSecondDigit <= 0)?"0":(string.Empty+liSecondDigit);
+			lTempSeconds -=liSecondDigit;
 			_Text.text =  "FREE SPIN IN : " + liHoursFirstDigitString+liHoursSecondDigitString+":"+liMinFirstDigitString+liMinSecondDigitString+":"+liSecFirstDigitString+liSecSecondDigitString;
 		}
 	}

@@ -109,9 +109,9 @@ public class CAchievementHandler : MonoBehaviour {
 		if(pState != eGameState.GameOver) {
 			return ;
 		}
-		foreach(CAchievement ap_Ach in _AchievementList)
+		foreach(CAchievement lAchievement in _AchievementList)
 		{
-			ap_Ach.OnGameOver();
+			lAchievement.OnGameOver();
 		}
 	}
 	#endregion

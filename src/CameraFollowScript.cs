@@ -29,11 +29,11 @@ public class CameraFollowScript : MonoBehaviour {
 	
 	void FixedUpdate () {
 		float 	tDT = Time.deltaTime;
-		bool 	mbFlyMode = GamePlayVariables._PlayerFlyMode;
+		bool 	tbFlyMode = GamePlayVariables._PlayerFlyMode;
 
 		tTargetPos = tTargetLookPos = _Target.position;
 		tTargetPos.Set(tTargetPos.x + mOffset.x, tTargetPos.y + mOffset.y, tTargetPos.z + mOffset.z);
-		if(!mbFlyMode) {
+		if(!tbFlyMode) {
 			tTargetPos.y = mDefaultPosition.y;
 		}
 		else {
@@ -46,7 +46,7 @@ public class CameraFollowScript : MonoBehaviour {
 
 		Vector3 tNewPos 	= tPos;
 		
-		if(!mbFlyMode) {
+		if(!tbFlyMode) {
 			tNewPos.z 			= tTargetPos.z;
 			tNewPos.x 			+= tDist.x * tDT * _PositioningSpeed;
 			tNewPos.y 			= tTargetPos.y;

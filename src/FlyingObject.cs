@@ -42,7 +42,7 @@ public class FlyingObject : MonoBehaviour
     /// <summary>
     /// World height used for waypoints while the player is in fly mode.
     /// </summary>
-    protected float mbFlyModeHeight = 2.9f;
+    protected float mfFlyModeHeight = 2.9f;
 
     protected float mfMoveTime = 1.0f; 
     public float mfTargetSpeed = 18.0f;
@@ -126,7 +126,7 @@ public class FlyingObject : MonoBehaviour
 
                 if(GamePlayVariables._PlayerFlyMode)
                 { 
-                    tDestPos.y += mbFlyModeHeight;
+                    tDestPos.y += mfFlyModeHeight;
                 }
                 mTransform.position = tDestPos;
                 MoveToWayPointIndex(++miWayPointIndex);
@@ -270,7 +270,7 @@ public class FlyingObject : MonoBehaviour
         if(GamePlayVariables._PlayerFlyMode)
         { 
             // In fly mode each waypoint's height is replaced by the fly height, not offset by it.
-            mDestinationPos.y = mbFlyModeHeight;   
+            mDestinationPos.y = mfFlyModeHeight;   
         }
 
         Vector3 tDiff = mDestinationPos - tCurrentPos;

@@ -51,14 +51,14 @@ public class FogAnimator : MonoBehaviour {
 
 	FogAnimationSet LoadAnimationSet(string pName)
 	{
-		FogAnimationSet		lDisplayNote = null;
+		FogAnimationSet		lAnimationSet = null;
 		
 		for(int i = 0; i < _FogAnimationSet.Length; i ++) {
 			if(_FogAnimationSet[i]._Name == pName) {
-				lDisplayNote = _FogAnimationSet[i];
+				lAnimationSet = _FogAnimationSet[i];
 			}
 		}
-		return lDisplayNote;
+		return lAnimationSet;
 	}
 
 	public void DoFogAnimation(string pAnimationName)

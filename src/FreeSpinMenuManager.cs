@@ -294,9 +294,9 @@ public class FreeSpinMenuManager : GUIItemsManager {
 
 	void AddWingsCount( int pNumberOfWings ) {
 		if( PlayerPrefs.HasKey( CommonData._WingsCount )) {
-			int _CurWingsCount = PlayerPrefs.GetInt( CommonData._WingsCount );
-			_CurWingsCount += pNumberOfWings;
-			PlayerPrefs.SetInt( CommonData._WingsCount, _CurWingsCount );
+			int lcurWingsCount = PlayerPrefs.GetInt( CommonData._WingsCount );
+			lcurWingsCount += pNumberOfWings;
+			PlayerPrefs.SetInt( CommonData._WingsCount, lcurWingsCount );
 		}else {
 			PlayerPrefs.SetInt( CommonData._WingsCount, 10 + pNumberOfWings );
 		}

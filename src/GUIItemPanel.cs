@@ -88,13 +88,13 @@ public class GUIItemPanel : GUIItem
 		// Counts the animations that started: one for this object's animator if it found the
 		// state, plus each child's count. A panel and two animating children give 3. Every
 		// animator gets the same pAction.
-		int tbSuccess = 0;
+		int tiStartedCount = 0;
 		GUIAnimator tGUIAnimator = GetComponent<GUIAnimator>();
 		if(tGUIAnimator != null)
 		{
 			if(tGUIAnimator.AnimateToState(pType, pAction, pbImmediate))
 			{
-				tbSuccess++;
+				tiStartedCount++;
 			}
 		}
 
@@ -103,11 +103,11 @@ public class GUIItemPanel : GUIItem
 			GUIItem tGUIItem = _ChildObjects[i].GetComponent<GUIItem>();
 			if(tGUIItem != null)
 			{
-				tbSuccess = tbSuccess+tGUIItem.AnimateToState(pType, pAction, pbImmediate);
+				tiStartedCount = tiStartedCount+tGUIItem.AnimateToState(pType, pAction, pbImmediate);
 			}
 		}
 
-		return tbSuccess;
+		return tiStartedCount;
 	}
 
 	public override void SetColor(Color pValue)

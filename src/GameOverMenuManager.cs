@@ -83,7 +83,7 @@ public class GameOverMenuManager : GUIItemsManager {
 	/// <summary>
 	/// Holds the last tapped item, which ShowFullAds reads to choose the scene to load.
 	/// </summary>
-	private GUIItem pObjItem;
+	private GUIItem mSelectedItem;
 	
 	#region BASE_FUNCTIONS
 	
@@ -188,7 +188,7 @@ public class GameOverMenuManager : GUIItemsManager {
 		}
 		
 		// The tapped item is stored before the switch, so ShowFullAds can tell Retry from Home.
-		pObjItem = pObject;
+		mSelectedItem = pObject;
 		
 		CSoundManager.Instance.SFXPlayer.Play("Button_Click");
 		GUIItemToggle ltoggle;
@@ -537,12 +537,12 @@ public class GameOverMenuManager : GUIItemsManager {
 	{
 		// Saves the main menu as the screen DummyMenuManager opens next, then loads a scene only
 		// for Home or Retry. Any other stored button just sets the key.
-		if(pObjItem != null)
+		if(mSelectedItem != null)
 		{
 			PlayerPrefs.SetString(CommonData._ScreenToLoad,"MainMenuUIItemsManager");
 
-			if(pObjItem.name == "HomeBtn") 		{			Application.LoadLevel("MainMenu");			}
-			else if(pObjItem.name == "RetryBtn") {	Application.LoadLevel("GameScene");	}
+			if(mSelectedItem.name == "HomeBtn") 		{			Application.LoadLevel("MainMenu");			}
+			else if(mSelectedItem.name == "RetryBtn") {	Application.LoadLevel("GameScene");	}
 		}
 	}
 	

@@ -35,11 +35,11 @@ public class GradualFadeCanvasGroup : MonoBehaviour
 
     private IEnumerator Fade()
     {
-        var mfTemp = 1.0f;
-        while (mfTemp > 0)
+        var tfAlpha = 1.0f;
+        while (tfAlpha > 0)
         {
-            mfTemp = Mathf.MoveTowards(mfTemp, 0f ,Time.deltaTime * _FadeSpeed);
-            mCanvasGroup.alpha = mfTemp;
+            tfAlpha = Mathf.MoveTowards(tfAlpha, 0f ,Time.deltaTime * _FadeSpeed);
+            mCanvasGroup.alpha = tfAlpha;
             yield return null;
         }
         StopCoroutine("Fade");

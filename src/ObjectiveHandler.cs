@@ -191,15 +191,15 @@ public class ObjectiveHandler : MonoBehaviour
         switch( pState )
         {
         case eGameState.Play:
-            foreach( Objective obj in _ObjectiveList )
+            foreach( Objective tObjective in _ObjectiveList )
             {
-                obj.ResetForSingleRun();
+                tObjective.ResetForSingleRun();
             }
             break;
         case eGameState.GameOver:
-            foreach( Objective obj in _ObjectiveList )
+            foreach( Objective tObjective in _ObjectiveList )
             {
-                obj.ResetForSingleRun();
+                tObjective.ResetForSingleRun();
             }
             break;
         }

@@ -33,11 +33,11 @@ public class Player : MonoBehaviour, PlayerControlInterface, GameHandlerListnerI
 	CSoundManager mSoundManager;
 	
 	ePlayerState meState;
-	ePlayerState2 meState2;
+	ePlayerState2 meLaneState;
 	
 	int mPosIndex;
 	float mAnimationCompletion;
-	float mAnimationCompletion2;
+	float mLaneShiftCompletion;
 	
 	float mfTargetStartPosX, mfTargetEndPosX;
 	float mfTargetStartPosY, mfTargetEndPosY;
@@ -225,20 +225,20 @@ public class Player : MonoBehaviour, PlayerControlInterface, GameHandlerListnerI
 		
 		mRigidBody.velocity = _RigidBodyVelocity;
 		
-		switch(meState2)
+		switch(meLaneState)
 		{
 		case ePlayerState2.MoveRight:
 		case ePlayerState2.MoveLeft:
 			
-			mAnimationCompletion2 += mfDeltaTime / _LaneShiftDuration;
+			mLaneShiftCompletion += mfDeltaTime / _LaneShiftDuration;
 			
-			if(mAnimationCompletion2 >= 1f)
+			if(mLaneShiftCompletion >= 1f)
 			{
 				tPos = mTransform.position;
 
-				mAnimationCompletion2 = 1.0f;
+				mLaneShiftCompletion = 1.0f;
 				
-				meState2 = ePlayerState2.Normal;
+				meLaneState = ePlayerState2.Normal;
 
                 if (meState == ePlayerState.Running)
                 {
@@ -258,7 +258,7 @@ public class Player : MonoBehaviour, PlayerControlInterface, GameHandlerListnerI
 
                 if (meState == ePlayerState.Running)
                 {
-                    mAnimator.ForceStateNormalizedTime(mAnimationCompletion2);
+                    mAnimator.ForceStateNormalizedTime(mLaneShiftCompletion);
                 }
             }
 			
@@ -343,8 +343,8 @@ public class Player : MonoBehaviour, PlayerControlInterface, GameHandlerListnerI
 				
 				mfMoveXDelta = (mfTargetEndPosX - mfTargetStartPosX) / _LaneShiftDuration;
 				
-				meState2 = ePlayerState2.MoveLeft;
-				mAnimationCompletion2 = 0f;
+				meLaneState = ePlayerState2.MoveLeft;
+				mLaneShiftCompletion = 0f;
 				
 				if(meState == ePlayerState.Running)
 				{
@@ -368,8 +368,8 @@ public class Player : MonoBehaviour, PlayerControlInterface, GameHandlerListnerI
 				
 				mfMoveXDelta = (mfTargetEndPosX - mfTargetStartPosX) / _LaneShiftDuration;
 				
-				meState2 = ePlayerState2.MoveRight;
-				mAnimationCompletion2 = 0f;
+				meLaneState = ePlayerState2.MoveRight;
+				mLaneShiftCompletion = 0f;
 				
 				if(meState == ePlayerState.Running)
 				{
@@ -463,7 +463,7 @@ public class Player : MonoBehaviour, PlayerControlInterface, GameHandlerListnerI
 			mAnimationCompletion = 0.0f;
 			
 			meState = ePlayerState.Dead;
-			meState2 = ePlayerState2.Normal;
+			meLaneState = ePlayerState2.Normal;
 			
 			mAnimator.SetInteger("PlayerState", (int)meState);
 			
@@ -553,11 +553,11 @@ public class Player : MonoBehaviour, PlayerControlInterface, GameHandlerListnerI
 		mCollider.height = tData._Height;
 	}
 	
-	public void SetFlyMode(bool mbState)
+	public void SetFlyMode(bool pbState)
 	{
-		if(mbFlyMode != mbState)
+		if(mbFlyMode != pbState)
 		{
-			mbFlyMode = mbState;
+			mbFlyMode = pbState;
 			
 			if(mbFlyMode)
 			{
@@ -686,8 +686,8 @@ public class Player : MonoBehaviour, PlayerControlInterface, GameHandlerListnerI
 			
 			mfMoveXDelta = (mfTargetEndPosX - mfTargetStartPosX) / _LaneShiftDuration;
 			
-			meState2 = ePlayerState2.MoveLeft;
-			mAnimationCompletion2 = 0f;
+			meLaneState = ePlayerState2.MoveLeft;
+			mLaneShiftCompletion = 0f;
 			
 			ActivatePUData tData = new ActivatePUData();
 			tData._Type = ePowerUpType.PowerUp_Invincibility;

@@ -39,13 +39,13 @@ public class PlayerMagnet : MonoBehaviour
 	
 	void Update()
 	{
-		Vector3 tsToPosition = transform.position;
+		Vector3 tToPosition = transform.position;
 		
 		foreach(Transform tFromObject in _CollectableList)
 		{
 			Vector3 tFromPosition = tFromObject.position;
 				
-			Vector3 tDelta = tsToPosition - tFromPosition;
+			Vector3 tDelta = tToPosition - tFromPosition;
 			
 			tNormal = Vector3.Normalize(tDelta);
 			tNormal.z = 0f;

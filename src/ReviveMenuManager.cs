@@ -13,7 +13,7 @@ public class ReviveMenuManager : GUIItemsManager
 	int miCountDown = 0;
 	int totalcoins = 0;
 	bool mbEntryComplete = false;
-	int miTemp;
+	int miSliderTicks;
 
 	public ReviveMenuManager ()
 	{
@@ -24,7 +24,7 @@ public class ReviveMenuManager : GUIItemsManager
 		GamePlayVariables._GamePlayItemsManager._SubScreen = SubScreen.eRevive;
 		miCountDown = 10;
 		StartCoroutine ("CountDown");
-		miTemp = 450;
+		miSliderTicks = 450;
 		totalcoins = PlayerPrefs.GetInt (CommonData._TotalCoins);
 		SetInformationText ();
 	}
@@ -104,16 +104,16 @@ public class ReviveMenuManager : GUIItemsManager
 		{
 			return;
 		}
-		miTemp--;
-		_CountDownSlider.value = miTemp*0.002f;
-		if (miTemp <= 2) {
+		miSliderTicks--;
+		_CountDownSlider.value = miSliderTicks*0.002f;
+		if (miSliderTicks <= 2) {
 			DisableUIInteractions();
-			miTemp = 0;
+			miSliderTicks = 0;
 			OnBackButtonPressed();
 		}
 		if(Input.GetMouseButton(0))
 		{
-			miTemp -= 10;
+			miSliderTicks -= 10;
 		}
 		if (Input.GetKeyDown (KeyCode.Escape)) {
 			OnBackButtonPressed();
@@ -139,9 +139,9 @@ public class ReviveMenuManager : GUIItemsManager
 
 	void SetInformationText()
 	{
-		int HighestScore = PlayerPrefs.GetInt ("HighScore0") - GamePlayVariables._PlayerScore;
-		if (HighestScore > 0) {
-			_InformationText.text = "just " + HighestScore + " away from beating your best";
+		int lDistanceNeeded = PlayerPrefs.GetInt ("HighScore0") - GamePlayVariables._PlayerScore;
+		if (lDistanceNeeded > 0) {
+			_InformationText.text = "just " + lDistanceNeeded + " away from beating your best";
 		} else {
 			_InformationText.text = "you have crossed your best!!! reach more as you can";
 		}

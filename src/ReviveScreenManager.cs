@@ -19,7 +19,7 @@ public class ReviveScreenManager : ItemsManager
 
     private int miCountDown;
     int totalcoins;
-    private int miTemp;
+    private int miSliderTicks;
 
     #endregion Private Variables
 
@@ -31,7 +31,7 @@ public class ReviveScreenManager : ItemsManager
         base.OnEnable();
         miCountDown = 10;
         StartCoroutine("CountDown");
-        miTemp = 450;
+        miSliderTicks = 450;
         totalcoins = PlayerPrefs.GetInt(CommonData._TotalCoins);
         SetInformationText();
     }
@@ -105,17 +105,17 @@ public class ReviveScreenManager : ItemsManager
     }
     private void Update()
     {
-        miTemp--;
-        _CountDownSlider.value = ((miTemp)* 0.02f) * 0.1f;
-        if (miTemp <= 10)
+        miSliderTicks--;
+        _CountDownSlider.value = ((miSliderTicks)* 0.02f) * 0.1f;
+        if (miSliderTicks <= 10)
         {
-            miTemp = 0;
+            miSliderTicks = 0;
             GamePlayItemsManager.Instance.LoadGameOverScreen();
             _ScreenManager.CloseScreen(transform.name);
         }
         if (Input.GetMouseButton(0))
         {
-            miTemp -= 5;
+            miSliderTicks -= 5;
         }
     }
     // The revive is the reward of a watched video, given while this screen is still up.

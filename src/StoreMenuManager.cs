@@ -89,38 +89,38 @@ public class StoreMenuManager : GUIItemsManager
 			GamePlayItemsManager.Instance._PowerUpPanel.SetActive (true);
 		}
 
-		string temp = PlayerPrefs.GetString( "PreviousPageLoaded" );
-		Debug.Log("Previous Page : "+temp);
+		string lPreviousPage = PlayerPrefs.GetString( "PreviousPageLoaded" );
+		Debug.Log("Previous Page : "+lPreviousPage);
 		PlayerPrefs.SetString("PreviousPageLoaded",null);
 		
-		if(temp!=null)
+		if(lPreviousPage!=null)
 		{
             if (CommonData._MenuScene)
             {
                 Debug.Log("if Part");
-                if (temp == string.Empty || temp == "GameOverUIItemsManager")
+                if (lPreviousPage == string.Empty || lPreviousPage == "GameOverUIItemsManager")
                 {
                     _ScreenManager.LoadGUIItemManager("MainMenuUIItemsManager");
                 }
                 else
                 {
-                    _ScreenManager.LoadGUIItemManager(temp);
+                    _ScreenManager.LoadGUIItemManager(lPreviousPage);
                 }
             }
             else
             {
                 Debug.Log("Else Part");
-                if (temp == "GamePlayUIItemsManager")
+                if (lPreviousPage == "GamePlayUIItemsManager")
                 {
                     GamePlayVariables._GamePlayItemsManager.Resume();
                 }
-                else if (temp == string.Empty || temp == "GameOverUIItemsManager")
+                else if (lPreviousPage == string.Empty || lPreviousPage == "GameOverUIItemsManager")
                 {
                     _ScreenManager.LoadGUIItemManager("GameOverUIItemsManager");
                 }
                 else
                 {
-                    _ScreenManager.LoadGUIItemManager(temp);
+                    _ScreenManager.LoadGUIItemManager(lPreviousPage);
                 }
             }
 			
@@ -222,16 +222,16 @@ public class StoreMenuManager : GUIItemsManager
 	
 	void SetCoinText()
 	{
-		int mCoins = 100 ;
+		int lCoins = 100 ;
 		
 		if( PlayerPrefs.HasKey( CommonData._TotalCoins) )
 		{
-			mCoins = PlayerPrefs.GetInt( CommonData._TotalCoins ) ;
+			lCoins = PlayerPrefs.GetInt( CommonData._TotalCoins ) ;
 		}
 		else
-			PlayerPrefs.SetInt( CommonData._TotalCoins, mCoins) ;
+			PlayerPrefs.SetInt( CommonData._TotalCoins, lCoins) ;
 		
-		_CoinText.text = string.Empty+mCoins;
+		_CoinText.text = string.Empty+lCoins;
 	}
 	
 	public void FreeVideoBtn()
@@ -241,19 +241,19 @@ public class StoreMenuManager : GUIItemsManager
 	
 	void Addcoins(int pCoins)
 	{
-		int mCoins = 100 ;
+		int lCoins = 100 ;
 		
 		if( PlayerPrefs.HasKey( CommonData._TotalCoins) )
 		{
-			mCoins = PlayerPrefs.GetInt( CommonData._TotalCoins ) ;
-			PlayerPrefs.SetInt(CommonData._TotalCoins , mCoins+pCoins) ;
+			lCoins = PlayerPrefs.GetInt( CommonData._TotalCoins ) ;
+			PlayerPrefs.SetInt(CommonData._TotalCoins , lCoins+pCoins) ;
 		}
 		else
-			PlayerPrefs.SetInt(CommonData._TotalCoins , mCoins+pCoins) ;
+			PlayerPrefs.SetInt(CommonData._TotalCoins , lCoins+pCoins) ;
 		
-		_CoinText.text = string.Empty+(mCoins+pCoins);
+		_CoinText.text = string.Empty+(lCoins+pCoins);
 		
-		if((mCoins+pCoins)>999999)
+		if((lCoins+pCoins)>999999)
 			_CoinText.transform.localScale = Vector3.one*0.32f;
 	}
 	
@@ -261,16 +261,16 @@ public class StoreMenuManager : GUIItemsManager
 	{
 		if( PlayerPrefs.HasKey(CommonData._ScreenToLoad) )
 		{
-			string mScreenName = PlayerPrefs.GetString(CommonData._ScreenToLoad) ;
+			string lScreenName = PlayerPrefs.GetString(CommonData._ScreenToLoad) ;
 			PlayerPrefs.DeleteKey(CommonData._ScreenToLoad);
 			_ScreenManager.CloseGUIItemManager (name);
 			
-			if(mScreenName == "GamePlayUIItemsManager")
+			if(lScreenName == "GamePlayUIItemsManager")
 			{
 				GamePlayVariables._GamePlayItemsManager.Resume();
 			}
 			else
-				_ScreenManager.LoadGUIItemManager(mScreenName); 
+				_ScreenManager.LoadGUIItemManager(lScreenName); 
 			
 			Close ();
 		}

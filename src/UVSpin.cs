@@ -23,7 +23,7 @@ public class UVSpin : MonoBehaviour {
     private bool mAnimateNormal = true;
     private int mSelectedItem = 0;
     private float mfCount;
-    private float mfTemp;
+    private float mfNormalTime;
     void Awake()
     {
         mMaterial = GetComponent<Renderer>().material;
@@ -71,8 +71,8 @@ public class UVSpin : MonoBehaviour {
         }
         else if (mAnimateNormal)
         {
-            mfTemp += Time.deltaTime;
-            float lfEaseCurve = _EaseCurveNormal.Evaluate(mfTemp);
+            mfNormalTime += Time.deltaTime;
+            float lfEaseCurve = _EaseCurveNormal.Evaluate(mfNormalTime);
             mCurUv.x = lfEaseCurve;
             mMaterial.mainTextureOffset = mCurUv;
         }
@@ -86,7 +86,7 @@ public class UVSpin : MonoBehaviour {
     }
     public void BeginNormalAnimation()
     {
-        mfTemp = 0;
+        mfNormalTime = 0;
         mAnimateNormal = true;
     }
 }

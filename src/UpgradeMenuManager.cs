@@ -230,9 +230,9 @@ public class UpgradeMenuManager : GUIItemsManager
 		{
 			miTotalCoins -= InGameConditions.Instance._CoinsForHeadStart;
 			PlayerPrefs.SetInt(CommonData._TotalCoins,miTotalCoins);
-			int liCoinsForHeadStart = PlayerPrefs.GetInt(CommonData._HeadStartCount);
-			liCoinsForHeadStart += 1;
-			PlayerPrefs.SetInt(CommonData._HeadStartCount,liCoinsForHeadStart);
+			int liHeadStartCount = PlayerPrefs.GetInt(CommonData._HeadStartCount);
+			liHeadStartCount += 1;
+			PlayerPrefs.SetInt(CommonData._HeadStartCount,liHeadStartCount);
 
 			SetHeadStartText();
 
@@ -267,9 +267,9 @@ public class UpgradeMenuManager : GUIItemsManager
 		{
 			miTotalCoins -= InGameConditions.Instance._CoinsForWings ;
 			PlayerPrefs.SetInt(CommonData._TotalCoins,miTotalCoins);
-			int liCoinsForWings = PlayerPrefs.GetInt(CommonData._WingsCount);
-			liCoinsForWings += 1;
-			PlayerPrefs.SetInt(CommonData._WingsCount,liCoinsForWings);
+			int liWingsCount = PlayerPrefs.GetInt(CommonData._WingsCount);
+			liWingsCount += 1;
+			PlayerPrefs.SetInt(CommonData._WingsCount,liWingsCount);
 
 			SetWingsText();
 
@@ -285,9 +285,9 @@ public class UpgradeMenuManager : GUIItemsManager
 
 	private void SetWingsText()
 	{
-		int liCoinsForWings = PlayerPrefs.GetInt(CommonData._WingsCount);
-		_WingsCountText.text = string.Empty + liCoinsForWings;
-		_WingsRemainingText.text = "available magic wings : "+liCoinsForWings;
+		int liWingsCount = PlayerPrefs.GetInt(CommonData._WingsCount);
+		_WingsCountText.text = string.Empty + liWingsCount;
+		_WingsRemainingText.text = "available magic wings : "+liWingsCount;
 	}
 
 	private void SetHeadStartText()

@@ -126,9 +126,9 @@ public class UpgradesItemsManager : ItemsManager {
 		if (miTotalCoins - 100 >= 0) {
 			miTotalCoins	-=	100;
 			PlayerPrefs.SetInt(CommonData._TotalCoins, miTotalCoins);
-			int liWingsCount = PlayerPrefs.GetInt(CommonData._HeadStartCount);
-			liWingsCount ++;
-			PlayerPrefs.SetInt(CommonData._HeadStartCount, liWingsCount);
+			int liHeadStartCount = PlayerPrefs.GetInt(CommonData._HeadStartCount);
+			liHeadStartCount ++;
+			PlayerPrefs.SetInt(CommonData._HeadStartCount, liHeadStartCount);
 			SetHeadStartText();
 			SetCoinText();
 		}

@@ -13,11 +13,11 @@ public class WaitForBonus  {
     string _TimeBefore = "TimeBefore_";
     string _TimeRemaining = "TimeRemaining_";
 	 
-	public void Initialize(WaitForBonusInterface tInterface,long pWaitForSeconds,string pBonusName)
+	public void Initialize(WaitForBonusInterface pInterface,long pWaitForSeconds,string pBonusName)
     {	
 		//Setting mangager and Bonus Name
 		_BonusName = pBonusName;
-		mBonusInterface = tInterface;
+		mBonusInterface = pInterface;
         mMaxWaitTime = pWaitForSeconds;
 		//Checking if any previous entry is available
 
@@ -42,9 +42,9 @@ public class WaitForBonus  {
 
     void SetTimeDifferenceSinceLastVisit(long pDiff)
     {
-        long lNoOfDays = 259200;
+        long lThreeDaysInSeconds = 259200;
 
-		if(pDiff >=lNoOfDays)
+		if(pDiff >=lThreeDaysInSeconds)
 		{
 			ResetTimer((int)mMaxWaitTime);
 		}else
@@ -72,14 +72,14 @@ public class WaitForBonus  {
 	
 	}
 
-	public void ResetTimer(int _WaitTime)
+	public void ResetTimer(int pWaitTime)
 	{	
 		long now = System.DateTime.Now.Ticks;
 		PlayerPrefs.SetString(_TimeBefore + _BonusName, string.Empty + now);
-		PlayerPrefs.SetInt(_TimeRemaining + _BonusName, _WaitTime);
+		PlayerPrefs.SetInt(_TimeRemaining + _BonusName, pWaitTime);
 		
 		
-		_RemainingTime = _WaitTime;
+		_RemainingTime = pWaitTime;
 		_PreviousRemainingTime = (int)_RemainingTime;
 		_TimerActive = true;
 	}

@@ -34,14 +34,14 @@ public class WayPoints : MonoBehaviour {
 	
 	public int GetNearestWayPointIndexTo( Vector3 tPos ) {
 		int lIndex	= 0;
-		float	lfMax	= 1000000;
+		float	lfMinDist	= 1000000;
 		float lfDist	= 0.0f;
 		
 		for(int i=0; i<_WayPointArr.Count; i++) {
 			lfDist	= Vector3.Distance(tPos, _WayPointArr[i] + transform.position);
-			if(lfDist < lfMax) {
+			if(lfDist < lfMinDist) {
 				lIndex		= i;
-				lfMax		= lfDist;
+				lfMinDist		= lfDist;
 			}
 		}
 		return lIndex;	

@@ -39,9 +39,9 @@ public class CRegister
         if(mRegisterObserverList.Contains(pKeyString))
         {
             Hashtable lObservers = (Hashtable)mRegisterObserverList[pKeyString];
-            foreach(object keys in lObservers.Values)
+            foreach(object lObserver in lObservers.Values)
             {
-                CRegisterObserverInterface lObsInt = (CRegisterObserverInterface)keys;
+                CRegisterObserverInterface lObsInt = (CRegisterObserverInterface)lObserver;
                 lObsInt.ObjectDidRegister(pKeyString,mRegister[pKeyString]);
             }
             // Dropping the whole list makes each waiter fire once, so a later publish of the same
@@ -74,19 +74,19 @@ public class CRegister
     public void RemoveObserverFromWaitingLists(CRegisterObserverInterface pRegObs)
     {
         // Emptied lists stay under their keys.
-        foreach(object objo in mRegisterObserverList.Values)
+        foreach(object lObservers in mRegisterObserverList.Values)
         {
             // Ids are gathered first because removing from a Hashtable while enumerating its keys
             // throws.
             List<string> lRemKeys = new List<string>();
-            Hashtable lHashTab = (Hashtable)objo;
-            foreach(object keys in lHashTab.Keys)
+            Hashtable lHashTab = (Hashtable)lObservers;
+            foreach(object lId in lHashTab.Keys)
             {
-                CRegisterObserverInterface lObs = (CRegisterObserverInterface)lHashTab[keys];
+                CRegisterObserverInterface lObs = (CRegisterObserverInterface)lHashTab[lId];
                 
                 if(lObs == pRegObs)
                 {
-                    lRemKeys.Add((string)keys);
+                    lRemKeys.Add((string)lId);
                 }
             }
             foreach(string key in lRemKeys)
