@@ -80,8 +80,7 @@ public class CAchievementHandler : MonoBehaviour {
 		JSONObject lAchievementData = new JSONObject(tResult, -2, false, false);
 		JSONObject lAchievements = lAchievementData.GetField("Achievements");
 		for(int i = 0; i < lAchievements.list.Count; i ++) {
-			JSONObject lAchievementObj = lAchievements.list[i];
-			AddAchievement(lAchievementObj);
+			AddAchievement(lAchievements.list[i]);
 		}
 	}
 	

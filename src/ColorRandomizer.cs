@@ -79,7 +79,7 @@ public class ColorRandomizer : MonoBehaviour {
 
 	void SetRandomColor()
 	{
-		Color 	tColor = getRandomColor();
+		getRandomColor();
 	}
 
 	void SetColor(Vector3 pColor)

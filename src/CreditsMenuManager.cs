@@ -144,10 +144,9 @@ public class CreditsMenuManager : GUIItemsManager {
 		
 		this._CoinText.text = string.Empty + lcurCoinCount;
 		
-		int amountOfUpgrades = 0;
 		// The upgrade badge appears only for a positive count, and that count is shown as its
 		// text.
-		amountOfUpgrades = UpgradeManager.Instance.UpgradeAvailable();
+		int amountOfUpgrades = UpgradeManager.Instance.UpgradeAvailable();
 		if (amountOfUpgrades > 0) {
 			this._UpdatesAvailableObj.SetActive(true);
 			this._UpdatesAvailableText.text = amountOfUpgrades.ToString();

@@ -63,9 +63,9 @@ public class FlyingObject : MonoBehaviour
         mPoolObjScr = this.GetComponent<CPoolObject>();
         // The subscription happens only when a CPoolObject sits on the same object. Without one,
         // StateChanged never runs and meState stays InActive.
-        if((bool)mPoolObjScr)
+        if(mPoolObjScr)
         { 
-            mPoolObjScr._StateChangeEvent += new CPoolObject.OnStateChanged(this.StateChanged);
+            mPoolObjScr._StateChangeEvent += StateChanged;
         }
     }
 

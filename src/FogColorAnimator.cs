@@ -30,12 +30,10 @@ public class FogColorAnimator : MonoBehaviour {
 
 	public void ChangeToColor(Color pTargetColor, float pStartFog, float pEndFog, float pTime, System.Action pCallBack)
 	{
-		Color	tColor = pTargetColor;
-
 		if(mbAnimating) {
 			mStartColor = mCurColor;
 		}
-		mColorDiff.Set(tColor.r - mStartColor.x, tColor.g - mStartColor.y, tColor.b - mStartColor.z);
+		mColorDiff.Set(pTargetColor.r - mStartColor.x, pTargetColor.g - mStartColor.y, pTargetColor.b - mStartColor.z);
 		mCurColor.Set(mStartColor.x, mStartColor.y, mStartColor.z);
 		mbAnimating = true;
 		mInitialFogStart = RenderSettings.fogStartDistance;

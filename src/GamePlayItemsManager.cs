@@ -110,11 +110,11 @@ public class GamePlayItemsManager : ItemsManager , GamePlayStatsUpdateInterface 
 	int Counter;
 	
 	public void SetScore( int pScore ){
-		_ScoreText.text	=	string.Concat(string.Empty , pScore);
+		_ScoreText.text	=	string.Empty + pScore;
 	}
 	
 	public void SetCoin( int pCoins ){
-		_CoinText.text	=	string.Concat(string.Empty , pCoins );
+		_CoinText.text	=	string.Empty + pCoins;
 	}
 	void Update(){
 
@@ -429,9 +429,9 @@ public class GamePlayItemsManager : ItemsManager , GamePlayStatsUpdateInterface 
 	}
 
 	private void UpdatePowerUpCountText(){
-		_WingsCountText.text = string.Concat (miWingsCount, string.Empty);
-		_HeadStartText.text = string.Concat (miHeadStartCount, string.Empty);
-		_WingsCountObjText.text = string.Concat (miWingsCount, string.Empty);
+		_WingsCountText.text = miWingsCount + string.Empty;
+		_HeadStartText.text = miHeadStartCount + string.Empty;
+		_WingsCountObjText.text = miWingsCount + string.Empty;
 	}
 
 	IEnumerator DisableAfterSomeTime(){

@@ -33,7 +33,7 @@ public class GirlMainMenu : MonoBehaviour {
 		CDelayTime lDelayTime = CDelayTime.Delay(1.1f);
 		CSequence lMasterSequence = CSequence.SequenceWithActions(new CAction[]{lFlySpawn, lDelayTime, lCallingFunc});
 		
-		CActionSet lSet = CActionSet.CreateAndRunWithMainAction(lMasterSequence, null, eActionUpdateMode.Update_FPSDependant);
+		CActionSet.CreateAndRunWithMainAction(lMasterSequence, null, eActionUpdateMode.Update_FPSDependant);
 	}
 	
 	void MakeCharacterRun() {

@@ -209,7 +209,7 @@ public class MenuItemsManager : ItemsManager {
 	}
 	private void WhetherCharacterChanged()
 	{
-		if(Input.GetMouseButtonUp(0) || Input.GetMouseButtonUp (0))
+		if(Input.GetMouseButtonUp(0))
 		{
 			miHighlightedCharacterNumber = PlayerPrefs.GetInt ("CharacterSelected");
 			if(miHighlightedCharacterNumber != miPreviousCharacterNumber)

@@ -155,8 +155,7 @@ public class ObjectiveHandler : MonoBehaviour
         JSONObject tObjectives = tJSONObj.GetField( "Objectives" );
         for( int i = 0; i < tObjectives.list.Count; i++ )
         {
-            JSONObject tObjectiveData = tObjectives.list[i];
-            AddObjective( tObjectiveData );
+            AddObjective( tObjectives.list[i] );
         }
     }
 
@@ -168,8 +167,7 @@ public class ObjectiveHandler : MonoBehaviour
 
         for( int i = 0; i < _ObjectiveList.Count; i++ )
         {
-            JSONObject tData = _ObjectiveList[i].GetAsJSONData();
-            tList.Add( tData );
+            tList.Add( _ObjectiveList[i].GetAsJSONData() );
         }
         tJSON.AddField( "Objectives", tList );
 

@@ -26,8 +26,7 @@ public class PlaceHolder : MonoBehaviour
         if( _Hide == false )
         {
             Vector3 tScale = this.transform.localScale;
-            float tMinVal = 1.0f;
-            tMinVal = Mathf.Min( tScale.x, tScale.y, tScale.z );
+            float tMinVal = Mathf.Min( tScale.x, tScale.y, tScale.z );
             Gizmos.color = _Color;
 
             switch( _Shape )

@@ -38,7 +38,6 @@ public class TutorialMenuManager : GUIItemsManager
 			return;
 		CSoundManager.Instance.SFXPlayer.Play ("Button_Click"); 
 		base.OnSelectedEvent(pObject);
-		string selectedItemName = pObject.name;
 	}
 	
 	public void OnEntryAnimationCompleted() 

@@ -36,7 +36,7 @@ public class UVSpin : MonoBehaviour {
 	public void BeginSpinWithCallBack(System.Action pAction)
 	{
         mAction = pAction;
-        uvPaging.x = (1.0f/(float)_NumberOfItems);
+        uvPaging.x = 1.0f/_NumberOfItems;
         mStartUv = new Vector2(0, 0);
         mSelectedItem = Random.Range(0, _NumberOfItems);
         int lTotalItems = mSelectedItem + (Random.Range((int)_RangeNumberOfSpins.x, (int)_RangeNumberOfSpins.y + 1) * _NumberOfItems);

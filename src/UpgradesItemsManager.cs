@@ -101,7 +101,7 @@ public class UpgradesItemsManager : ItemsManager {
 			PlayerPrefs.SetInt(CommonData._TotalCoins, liTotalCoinsToShow);
 		}
 		miTotalCoins = liTotalCoinsToShow;
-		_CoinText.text = string.Concat (string.Empty, liTotalCoinsToShow);
+		_CoinText.text = string.Empty + liTotalCoinsToShow;
 	}
 
 	private void GetPlayerPrefValues(){
@@ -148,7 +148,7 @@ public class UpgradesItemsManager : ItemsManager {
 			PlayerPrefs.SetInt(CommonData._TotalCoins, liTotalCoinsAdded + pCoins);
 		}
 		miTotalCoins = liTotalCoinsAdded + pCoins;
-		_CoinText.text = string.Concat (string.Empty, liTotalCoinsAdded + pCoins);
+		_CoinText.text = string.Empty + (liTotalCoinsAdded + pCoins);
 		CheckForInteracteble ();
 	}
 
@@ -169,14 +169,14 @@ public class UpgradesItemsManager : ItemsManager {
 
 	private void SetWingsText(){
 		int liWingsCount = PlayerPrefs.GetInt(CommonData._WingsCount);
-		_WingsCountText.text = string.Concat (string.Empty, liWingsCount);
+		_WingsCountText.text = string.Empty + liWingsCount;
 
 		_WingsRemainingText.text = "available magic wings : " + liWingsCount;
 	}
 
 	private void SetHeadStartText(){
 		int liHeadStartCount = PlayerPrefs.GetInt(CommonData._HeadStartCount);
-		_HeadStartCountsText.text = string.Concat (string.Empty, liHeadStartCount);
+		_HeadStartCountsText.text = string.Empty + liHeadStartCount;
 		
 		_HeadStartRemainigText.text = "available magic wings : " + liHeadStartCount;
 	}

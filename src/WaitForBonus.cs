@@ -25,8 +25,7 @@ public class WaitForBonus  {
 		{
 			string dateBefore = PlayerPrefs.GetString(_TimeBefore + _BonusName);
 			long lDateBefore = long.Parse(dateBefore);
-			long now;
-			now = System.DateTime.Now.Ticks;
+			long now = System.DateTime.Now.Ticks;
 			long lDiffrence = now - lDateBefore;
 			lDiffrence = (int)(lDiffrence/10000000); 
 			PlayerPrefs.SetString(_TimeBefore + _BonusName, string.Empty + now);
@@ -128,7 +127,7 @@ public class WaitForBonus  {
 	public void SaveTimerData()
 	{
 		int lTimeRemaining = (int)_RemainingTime;
-		PlayerPrefs.SetInt(_TimeRemaining + _BonusName,(int)lTimeRemaining);
+		PlayerPrefs.SetInt(_TimeRemaining + _BonusName,lTimeRemaining);
 		long now = System.DateTime.Now.Ticks;
 		PlayerPrefs.SetString(_TimeBefore + _BonusName, string.Empty + now);
 	}

@@ -21,14 +21,12 @@ namespace CJSON
         /// </summary>
         public static string encode(object o)
         {
-            JSONObject j  = jsonObjectify(o);
-            return j.print();
+            return jsonObjectify(o).print();
         }
 
         public static JSONObject decode(string encodedStr)
         {
-            JSONObject j  = new JSONObject(encodedStr);
-            return j;
+            return new JSONObject(encodedStr);
         }
 
         public static JSONObject jsonObjectify(object o)
