@@ -133,7 +133,7 @@ public class PlayerControl : MonoBehaviour, GameHandlerListnerInterface
 	{
 		mfAngle = Mathf.Atan2(pDiff.y, pDiff.x);
 		
-		mfAngle = 57.29578f * mfAngle;
+		mfAngle = Mathf.Rad2Deg * mfAngle;
 		
 		if(mfAngle < 0)
 			mfAngle = 360f + mfAngle;

@@ -27,7 +27,7 @@ public class WaitForBonus  {
 			long lDateBefore = long.Parse(dateBefore);
 			long now = System.DateTime.Now.Ticks;
 			long lDiffrence = now - lDateBefore;
-			lDiffrence = (int)(lDiffrence/10000000); 
+			lDiffrence = (int)(lDiffrence/System.TimeSpan.TicksPerSecond); 
 			PlayerPrefs.SetString(_TimeBefore + _BonusName, string.Empty + now);
 			SetTimeDifferenceSinceLastVisit(lDiffrence);
 		}else{

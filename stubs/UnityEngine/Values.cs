@@ -213,7 +213,7 @@ namespace UnityEngine
 	{
 		public const float PI = (float)System.Math.PI;
 		public const float Deg2Rad = PI / 180f;
-		public const float Rad2Deg = 180f / PI;
+		public const float Rad2Deg = 1f / Deg2Rad;
 		public static float Abs(float v) => System.Math.Abs(v);
 		public static int Abs(int v) => System.Math.Abs(v);
 		public static float Min(float a, float b) => a < b ? a : b;
