@@ -118,8 +118,8 @@ public class GamePlayItemsManager : ItemsManager , GamePlayStatsUpdateInterface 
 	}
 	void Update(){
 
-		if (GamePlayVariables._GamePlayItemsManager1 == null) {
-			GamePlayVariables._GamePlayItemsManager1 = this;
+		if (GamePlayVariables._GamePlayItemsManager == null) {
+			GamePlayVariables._GamePlayItemsManager = this;
 		}
 
 		SetScore (GamePlayVariables._PlayerScore);
@@ -134,7 +134,6 @@ public class GamePlayItemsManager : ItemsManager , GamePlayStatsUpdateInterface 
 		mInstance		=	this;
 		GamePlayStats._StatsInterface	=	this;
 		GamePlayVariables._GamePlayItemsManager = this;
-		GamePlayVariables._GamePlayItemsManager1 = this;
 		CommonData._MenuScene = false;
 	}
 	

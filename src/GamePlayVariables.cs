@@ -6,7 +6,6 @@ public class GamePlayVariables : MonoBehaviour {
 	public static Player _Player;
 	public static PathManager _PathManager;
 	public static GamePlayItemsManager _GamePlayItemsManager;
-	public static GamePlayItemsManager _GamePlayItemsManager1;
 	#endregion
 
 	#region Variables

@@ -256,9 +256,3 @@ public class UpgradesItemsManager : ItemsManager {
 	}
 }
 
-[Serializable]
-public class UpgradeValuesClass1{
-	public Button 	UpgradableItemButton;
-	public Text UpgradableItemButtonText;
-	public Image[] UpgradeImages;
-}
