@@ -19,7 +19,7 @@ public class DoubleTapInput : MonoBehaviour
 	private float mfCount;
 	private float mfDoubleTapDuration;
     private Vector3 tvBeginPos;
-    private int pTapCount;
+    private int miTapCount;
     #endregion Private Variables
 
     void Start()
@@ -40,24 +40,24 @@ public class DoubleTapInput : MonoBehaviour
 
     void CheckMouseInput()
     {
-        if (pTapCount > 0)
+        if (miTapCount > 0)
         {
             mfCount += 0.02f;
 
             if (mfCount >= mfDoubleTapDuration)
             {
                 mfCount = 0;
-                pTapCount = 0;
+                miTapCount = 0;
             }
         }
         if (Input.GetMouseButtonDown(0))
         {
             tvBeginPos = Input.mousePosition;
-            pTapCount++;
+            miTapCount++;
 
-            if (pTapCount >= 2)
+            if (miTapCount >= 2)
             {
-                pTapCount = 0;
+                miTapCount = 0;
                 mfCount = 0;
                 GamePlayVariables._Player.ActivateWings();
                 Time.timeScale = 1;

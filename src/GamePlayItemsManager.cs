@@ -42,7 +42,7 @@ public class GamePlayItemsManager : ItemsManager , GamePlayStatsUpdateInterface 
 	private	float 	mfCount;
 	private	float 	mfDoubleTapDuration;
 	private Vector3	tvBeginPos;
-	private int		pTapCount;
+	private int		miTapCount;
 
 	private int miWingsCount = 10;
 	private int miHeadStartCount = 10;
@@ -275,12 +275,12 @@ public class GamePlayItemsManager : ItemsManager , GamePlayStatsUpdateInterface 
 
 	private void CheckMouseInput(){
 		if (Instance._SubScreen == SubScreen.eNone) {
-			if( pTapCount	>	0	){
+			if( miTapCount	>	0	){
 				mfCount					+=	Time.deltaTime;
 				
 				if( mfCount	>=	mfDoubleTapDuration	){
 					mfCount			=	0;
-					pTapCount		=	0;
+					miTapCount		=	0;
 				}
 			}
 			
@@ -298,10 +298,10 @@ public class GamePlayItemsManager : ItemsManager , GamePlayStatsUpdateInterface 
 				Vector3 lvEndPos = Input.mousePosition;
 				Vector3 lvSwipe = tvBeginPos - lvEndPos;
 				if (lvSwipe.sqrMagnitude	<=	_Sensitivity) {
-					pTapCount++;
+					miTapCount++;
 					
-					if (pTapCount >= 2) {
-						pTapCount		=	0;
+					if (miTapCount >= 2) {
+						miTapCount		=	0;
 						mfCount			=	0;
 						if( miWingsCount <= 0	){
 							int liTotalCoins = PlayerPrefs.GetInt(CommonData._TotalCoins);
